@@ -1,0 +1,342 @@
+using UnityEngine;
+using UnityEngine.UI;
+[System.Serializable]
+public class BonusManager : MonoBehaviour
+{
+	public string OriginalPrefabName;
+	private Vector3 Pos;
+	private Vector3 PreviousPos;
+	private bool Enabled;
+	internal Vector2 PreviousSize;
+	internal bool MouseHover;
+	private bool Clicked;
+
+	public virtual void Start()
+	{
+		// The starting size is the rest size the hover and press growth eases back to; alpha
+		// starts at 0 so DestroyDelay can fade it in.
+		this.PreviousSize = this.GetComponent<RectTransform>().sizeDelta;
+		Color color = ((Graphic)this.GetComponent<Image>()).color;
+		color.a = (float)0;
+		((Graphic)this.GetComponent<Image>()).color = color;
+		this.StartCoroutine_Auto(this.ChangePos());
+		this.StartCoroutine_Auto(this.DestroyDelay());
+	}
+
+	public virtual void Update()
+	{
+		if (!((Component)Camera.main).GetComponent<GameManager>().GameOver)
+		{
+			if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
+			{
+				if (!this.Enabled)
+				{
+					if (!((Component)Camera.main).GetComponent<GameManager>().DebugMode)
+					{
+						((Component)this).GetComponent<RectTransform>().anchoredPosition = Vector2.MoveTowards(((Component)this).GetComponent<RectTransform>().anchoredPosition, (Vector2)this.Pos, (float)700 * Time.deltaTime);
+					}
+					((Component)this).transform.Rotate(-Vector3.forward * (float)30 * Time.deltaTime);
+				}
+				else
+				{
+					// Only the quaternion z is eased toward 0 and the rotation is assigned back,
+					// which Unity normalises, so the icon straightens out once in the slot.
+					float z = Mathf.Lerp(((Component)this).transform.rotation.z, (float)0, (float)5 * Time.deltaTime);
+					Quaternion rotation = ((Component)this).transform.rotation;
+					rotation.z = z;
+					((Component)this).transform.rotation = rotation;
+				}
+				if (this.MouseHover == true)
+				{
+					if (Input.GetButton("Fire1") || Input.GetButton("Fire2"))
+					{
+						((Component)this).GetComponent<RectTransform>().sizeDelta = Vector2.MoveTowards(((Component)this).GetComponent<RectTransform>().sizeDelta, this.PreviousSize + new Vector2((float)10, (float)10), (float)150 * Time.deltaTime);
+					}
+					else
+					{
+						((Component)this).GetComponent<RectTransform>().sizeDelta = Vector2.MoveTowards(((Component)this).GetComponent<RectTransform>().sizeDelta, this.PreviousSize, (float)150 * Time.deltaTime);
+					}
+				}
+				else
+				{
+					((Component)this).GetComponent<RectTransform>().sizeDelta = Vector2.MoveTowards(((Component)this).GetComponent<RectTransform>().sizeDelta, this.PreviousSize, (float)150 * Time.deltaTime);
+				}
+			}
+		}
+		else if (!((Object)((Component)this).transform.parent).name.Contains("Slot"))
+		{
+			Destroy(((Component)this).gameObject);
+		}
+		else
+		{
+			((Component)this).GetComponent<Image>().fillAmount = (float)0;
+		}
+	}
+
+	public virtual System.Collections.IEnumerator ChangePos()
+	{
+		while (!this.Enabled)
+		{
+			if (!this.Enabled)
+			{
+				// The wait is counted in frames, not seconds: a value of 40.5 holds the current
+				// target for 41 frames.
+				float ChangePosDelay = Random.Range(1f, (float)100);
+				// A new target is drawn until it lies at least 50 units from the last one, one
+				// attempt per frame, so each move is visibly long.
+				while (Vector3.Distance(this.Pos, this.PreviousPos) < (float)50)
+				{
+					this.Pos = (Vector3)GameManager.GetProbability(3);
+					yield return null;
+				}
+				int i = (int)(0);
+				while (i < ChangePosDelay)
+				{
+					yield return null;
+					i++;
+				}
+				this.PreviousPos = this.Pos;
+			}
+		}
+	}
+
+	public virtual System.Collections.IEnumerator DestroyDelay()
+	{
+		// Fades in by 0.05 per frame, about 20 frames, then fades out by 0.005 per frame, about
+		// 200 unpaused frames, and the bonus is removed unless it was tapped meanwhile.
+		while (!(((Graphic)this.GetComponent<Image>()).color.a >= (float)1) && !this.Enabled)
+		{
+			Color color = ((Graphic)this.GetComponent<Image>()).color;
+			color.a = ((Graphic)this.GetComponent<Image>()).color.a + 0.05f;
+			((Graphic)this.GetComponent<Image>()).color = color;
+			yield return null;
+		}
+		while (!(((Graphic)this.GetComponent<Image>()).color.a <= (float)0) && !this.Enabled)
+		{
+			if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
+			{
+				if (!((Component)Camera.main).GetComponent<GameManager>().DebugMode)
+				{
+					Color color = ((Graphic)this.GetComponent<Image>()).color;
+					color.a = ((Graphic)this.GetComponent<Image>()).color.a - 0.005f;
+					((Graphic)this.GetComponent<Image>()).color = color;
+				}
+			}
+			yield return null;
+		}
+		if (!this.Enabled)
+		{
+			Destroy(((Component)this).gameObject);
+		}
+		else
+		{
+			// A bonus that was tapped mid-fade is set back to full opacity so it shows clearly in
+			// its slot.
+			Color color = ((Graphic)this.GetComponent<Image>()).color;
+			color.a = (float)1;
+			((Graphic)this.GetComponent<Image>()).color = color;
+		}
+	}
+
+	public virtual void MouseEnter()
+	{
+		this.MouseHover = true;
+	}
+
+	public virtual void MouseExit()
+	{
+		this.MouseHover = false;
+	}
+
+	public virtual void BonusClicked()
+	{
+		if (!this.Clicked)
+		{
+			if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
+			{
+				GameObject.Find("EffectsSound").GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Sounds/Effects/Bonus", typeof(AudioClip)));
+				this.StartCoroutine_Auto(this.MoveToSlot());
+				this.Clicked = true;
+			}
+		}
+	}
+
+	public virtual System.Collections.IEnumerator MoveToSlot()
+	{
+		GameObject SlotFree = null;
+		int SlotChecked = default(int);
+		// SlotChecked counts slots passed before a free one is found; it reaches 5 only when Slot1
+		// to Slot5 all have a child, and then SlotFree stays null.
+		for (int i = (int)1; i <= 5; SlotChecked++, i++)
+		{
+			if (GameObject.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Slot", i)).transform.childCount == 0)
+			{
+				SlotFree = GameObject.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Slot", i));
+				break;
+			}
+		}
+		// If a bonus with the same OriginalPrefabName already sits in a slot, this one fades out
+		// and is destroyed instead of stacking a second copy of the effect.
+		if (!this.FindInstance())
+		{
+			if (SlotChecked < 5)
+			{
+				// Enabled is set before reparenting, which stops the drift, rotation, ChangePos
+				// loop and the fade-out in DestroyDelay from fighting the move into the slot.
+				this.Enabled = true;
+				((Component)this).transform.SetParent(SlotFree.transform, true);
+				// SetParent keeps the world position, so the bonus glides from where it was tapped
+				// to the slot centre at 500 units per second before its effect starts.
+				while (((Component)this).GetComponent<RectTransform>().anchoredPosition != new Vector2((float)0, (float)0))
+				{
+					((Component)this).GetComponent<RectTransform>().anchoredPosition = Vector2.MoveTowards(((Component)this).GetComponent<RectTransform>().anchoredPosition, new Vector2((float)0, (float)0), (float)500 * Time.deltaTime);
+					yield return null;
+				}
+				// The effect is chosen by a substring of the instance name, so a prefab renamed
+				// without these words moves into a slot but never starts an effect.
+				if (((Object)((Component)this).transform).name.Contains("BonusIncrementReducingCircles"))
+				{
+					this.StartCoroutine_Auto(this.IncrementReducingCircles());
+				}
+				else if (((Object)((Component)this).transform).name.Contains("BonusIncrementLifeCircles"))
+				{
+					this.StartCoroutine_Auto(this.IncrementLifeCircles());
+				}
+				else if (((Object)((Component)this).transform).name.Contains("BonusTimeBreak"))
+				{
+					this.StartCoroutine_Auto(this.TimeBreak());
+				}
+				else if (((Object)((Component)this).transform).name.Contains("BonusDome"))
+				{
+					this.StartCoroutine_Auto(this.Dome());
+				}
+			}
+			else
+			{
+				// With every slot taken, Clicked is reset so a later tap can try again once a slot
+				// frees up.
+				this.Clicked = false;
+			}
+		}
+		else
+		{
+			while (((Graphic)this.GetComponent<Image>()).color.a > (float)0)
+			{
+				Color color = ((Graphic)this.GetComponent<Image>()).color;
+				color.a = ((Graphic)this.GetComponent<Image>()).color.a - 0.05f;
+				((Graphic)this.GetComponent<Image>()).color = color;
+				yield return null;
+			}
+			Destroy(((Component)this).gameObject);
+		}
+		SlotChecked = (int)0;
+	}
+
+	public virtual bool FindInstance()
+	{
+		// Returns on the first matching child, so only the first object with the prefab name
+		// decides the answer.
+		foreach (Transform child in GameObject.Find("BonusSlotsContainer").GetComponentsInChildren(typeof(Transform)))
+		{
+			if (child.name.Contains(this.OriginalPrefabName))
+			{
+				return child.transform.parent.name.Contains("Slot");
+			}
+		}
+		return false;
+	}
+
+	public virtual System.Collections.IEnumerator IncrementReducingCircles()
+	{
+		float RandomAdditionalValue = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(GameManager.GetProbability(8));
+		CircleManager.NewCircleSizeBonusValue = new Vector2(RandomAdditionalValue, RandomAdditionalValue);
+		// The gauge drains by ReduceLifeBonusPower per frame, not per second: at 0.002 it lasts
+		// 500 unpaused frames.
+		while (this.GetComponent<Image>().fillAmount > (float)0)
+		{
+			if (!((Component)Camera.main).GetComponent<GameManager>().DebugMode)
+			{
+				if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
+				{
+					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - ((Component)Camera.main).GetComponent<GameManager>().ReduceLifeBonusPower;
+				}
+			}
+			yield return null;
+		}
+		// The shared bonus value is reset before destroying this object; if the object is
+		// destroyed another way, this line never runs and the value stays set.
+		CircleManager.NewCircleSizeBonusValue = new Vector2((float)0, (float)0);
+		Destroy(((Component)this).gameObject);
+	}
+
+	public virtual System.Collections.IEnumerator IncrementLifeCircles()
+	{
+		CircleManager.DestroyCirclesSpeedBonusValue = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(GameManager.GetProbability(9));
+		while (this.GetComponent<Image>().fillAmount > (float)0)
+		{
+			if (!((Component)Camera.main).GetComponent<GameManager>().DebugMode)
+			{
+				if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
+				{
+					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - ((Component)Camera.main).GetComponent<GameManager>().ReduceLifeBonusPower;
+				}
+			}
+			yield return null;
+		}
+		CircleManager.DestroyCirclesSpeedBonusValue = (int)0;
+		Destroy(((Component)this).gameObject);
+	}
+
+	public virtual System.Collections.IEnumerator TimeBreak()
+	{
+		CircleManager.TimeBreak = true;
+		while (this.GetComponent<Image>().fillAmount > (float)0)
+		{
+			if (!((Component)Camera.main).GetComponent<GameManager>().DebugMode)
+			{
+				if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
+				{
+					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - ((Component)Camera.main).GetComponent<GameManager>().ReduceLifeBonusPower;
+				}
+			}
+			yield return null;
+		}
+		CircleManager.TimeBreak = false;
+		Destroy(((Component)this).gameObject);
+	}
+
+	public virtual System.Collections.IEnumerator Dome()
+	{
+		// The dome is spawned at the pointer position at tap time, ten units in front of the
+		// camera.
+		GameObject ObjDome = (GameObject)Instantiate((GameObject)Resources.Load("Prefabs/Bonus-Malus/SceneObjects/Dome", typeof(GameObject)),
+			Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, (float)10)),
+			((Component)this).transform.rotation);
+		float RandomSize = Random.Range(((Component)Camera.main).GetComponent<GameManager>().MinDomeRange,
+			((Component)Camera.main).GetComponent<GameManager>().MaxDomeRange);
+		ObjDome.GetComponent<RectTransform>().sizeDelta = new Vector2(RandomSize, RandomSize);
+		ObjDome.transform.SetParent(GameObject.Find("Canvas").transform, false);
+		// Sibling index 0 draws the dome behind the other canvas children.
+		ObjDome.transform.SetSiblingIndex((int)0);
+		CircleManager.ObjDome = ObjDome;
+		// DomeManager gets this object so the dome can reach the bonus that spawned it.
+		DomeManager.BonusSpawner = ((Component)this).gameObject;
+		while (this.GetComponent<Image>().fillAmount > (float)0)
+		{
+			if (!((Component)Camera.main).GetComponent<GameManager>().DebugMode)
+			{
+				if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
+				{
+					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - ((Component)Camera.main).GetComponent<GameManager>().ReduceLifeBonusPower;
+				}
+			}
+			yield return null;
+		}
+		Destroy(ObjDome);
+		Destroy(((Component)this).gameObject);
+	}
+
+	public virtual void Main()
+	{
+	}
+}
