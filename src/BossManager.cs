@@ -108,8 +108,8 @@ public class BossManager : MonoBehaviour
 		// The counter is reused for the fade-out, so it must be cleared here or the fade-out loop
 		// would end at once.
 		ObjectsChecked = 0;
-		while (((Transform)(GameObject.Find("TimeDestroyInternalFrame").transform.FindChild("Fill")).gameObject).GetComponent<UnityEngine.UI.Image>().fillAmount > 0) {
-			if (( !((GameManager)((Camera)Camera.main).GetComponent(typeof(GameManager))).GamePaused)) ((Transform)(GameObject.Find("TimeDestroyInternalFrame").transform.FindChild("Fill")).gameObject).GetComponent<UnityEngine.UI.Image>().fillAmount -= ((GameManager)((Camera)Camera.main).GetComponent(typeof(GameManager))).ReduceLifeBossPower * Time.deltaTime;
+		while (((GameObject)(GameObject.Find("TimeDestroyInternalFrame").transform.FindChild("Fill")).gameObject).GetComponent<UnityEngine.UI.Image>().fillAmount > 0) {
+			if (( !((GameManager)((Camera)Camera.main).GetComponent(typeof(GameManager))).GamePaused)) ((GameObject)(GameObject.Find("TimeDestroyInternalFrame").transform.FindChild("Fill")).gameObject).GetComponent<UnityEngine.UI.Image>().fillAmount -= ((GameManager)((Camera)Camera.main).GetComponent(typeof(GameManager))).ReduceLifeBossPower * Time.deltaTime;
 
 			yield return null;
 		}

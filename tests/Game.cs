@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>A run of the Player on the real scene with a prefs file of its own.</summary>
+public sealed class Game : IDisposable
+{
+    public readonly string Prefs;
+    public Player Player { get; private set; }
+
+    public Game(int seed = 1, string prefs = null)
+    {
+        Prefs = prefs ?? Path.GetTempFileName();
+        if (prefs == null) File.Delete(Prefs);
+        Player = new Player(seed, Prefs);
+    }
+
+    /// <summary>Runs the commands; fails on any error they print.</summary>
+    public string Run(params string[] commands)
+    {
+        string output = string.Concat(commands.Select(Player.Run));
+        Assert.DoesNotContain("error", output);
+        return output;
+    }
+
+    public static GameManager Manager => Camera.main.GetComponent<GameManager>();
+    public static bool Shown(string name) => GameObject.Find(name).GetComponent<Animator>().Shown;
+    public static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
+    public static Transform Circles => GameObject.Find("CirclesContainer").transform;
+
+    /// <summary>Points at the object, as `mouse X Y` with its screen place would.</summary>
+    public string PointAt(Transform target)
+    {
+        Vector3 screen = Camera.WorldToScreenPoint(target.position);
+        return Run($"mouse {screen.x} {screen.y}");
+    }
+
+    public void Dispose() => File.Delete(Prefs);
+}
