@@ -24,3 +24,54 @@ public class ArcadeTests
         Assert.Contains("EffectsSound (volume 1): Click", play);
     }
 }
+
+public class ArcadeRulesTests
+{
+    [Fact]
+    public void AReducedCircleScoresAndAMissedOneResetsTheMultiplier()
+    {
+        using var game = new Game();
+        game.Run("frames 5", "click ArcadeMode", "frames 2");
+        Transform first = Game.Circles.Cast<Transform>().First();
+        float size = first.GetComponent<RectTransform>().sizeDelta.x;
+        game.Reduce(first);
+        int score = Mathf.CeilToInt(size);
+        Assert.Equal(score, Game.Manager.Score);
+        Assert.Equal(1.1f, Game.Manager.ScoreMultiplier, 4);
+        Assert.Contains("Circles Destroyed: 1", Game.Text("GameInfo"));
+        string reduced = game.Run("show");
+        Assert.Contains("text Notifier(Clone): Score +" + score, reduced);
+        Assert.Contains("Notifier(Clone) at", reduced);
+        Assert.Contains("color (0.00, 0.39, 1.00, 1.00)", reduced);
+
+        game.Until(() => Game.Manager.ScoreMultiplier == 1);
+        string missed = game.Run("frames 1", "show");
+        Assert.Contains("text Notifier(Clone): Missed", missed);
+        Assert.Contains("MissedCircle", missed);
+        Assert.Equal(score, Game.Manager.Score);
+    }
+
+    [Fact]
+    public void ClickPowerRunningOutEndsTheGameAndSubmitsTheStatistics()
+    {
+        using var game = new Game();
+        game.Run("frames 5", "click ArcadeMode");
+        game.Until(() => Game.Manager.GameOver);
+        Assert.Equal(0, Game.Manager.ClickPower);
+        Assert.Equal(new[] { "kongregate.stats.submit(BestReducedCircles, 0)", "kongregate.stats.submit(BestBossDestroyed, 0)",
+            "kongregate.stats.submit(BestScore, 0)" }, Application.Calls);
+        game.Run("frames 1");
+        Assert.True(Game.Shown("ExternalFrameGameOver"));
+        Assert.False(Game.Shown("GUIStats") || Game.Shown("GUIClickDelay"));
+        Assert.Equal(0, Game.Circles.childCount);
+
+        game.Run("click ReturnToMenu", "frames 1");
+        Assert.True(Game.Shown("PauseMenu") && Game.Shown("Logo"));
+        Assert.False(Game.Shown("ExternalFrameGameOver"));
+        Assert.Equal(3.3f, Game.Manager.ClickPower);
+        Assert.Equal(1, Game.Manager.ScoreMultiplier);
+
+        game.Run("click ArcadeMode", "frames 1");
+        Assert.False(Game.Manager.GameOver || Game.Shown("PauseMenu"));
+    }
+}

@@ -40,5 +40,20 @@ public sealed class Game : IDisposable
         return Run($"mouse {screen.x} {screen.y}");
     }
 
+    /// <summary>Points at the circle and clicks until it is reduced.</summary>
+    public void Reduce(Transform circle)
+    {
+        PointAt(circle);
+        for (int i = 0; i < 30 && circle != null; i++) Run("click", "frames 5");
+        Assert.True(circle == null, "the circle is still there");
+    }
+
+    /// <summary>Runs frames one at a time until the condition holds.</summary>
+    public void Until(Func<bool> condition, int frames = 3000)
+    {
+        for (int i = 0; i < frames && !condition(); i++) Run("frames 1");
+        Assert.True(condition(), "not reached in " + frames + " frames");
+    }
+
     public void Dispose() => File.Delete(Prefs);
 }

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class Player
 {
     static readonly string[] Badges = { "Circlesx10", "Circlesx100", "Circlesx1000", "Bossx1", "Bossx10", "Bossx50", "Scorex1000", "Scorex10000", "Scorex50000" };
-    static readonly string[] Listed = { "CirclesContainer", "BonusContainer", "Slot1", "Slot2", "Slot3", "Slot4", "Slot5" };
+    static readonly string[] Listed = { "CirclesContainer", "BonusContainer", "ScoreNotifierContainer", "Slot1", "Slot2", "Slot3", "Slot4", "Slot5" };
 
     public Player(int seed, string prefsPath) => Scene.Load(seed, prefsPath);
 
