@@ -124,7 +124,7 @@ public class Player
             }
         }
         text.Append("fills: " + string.Join(", ", Active.Where(g => g.GetComponent<Image>() is Image i && i.fillAmount < 1)
-            .Select(g => $"{g.transform.parent.name}/{g.name} {g.GetComponent<Image>().fillAmount:0.###}")) + "\n");
+            .Select(g => $"{g.transform.parent.name}/{g.name} {g.GetComponent<Image>().fillAmount:0.###} {g.GetComponent<Image>().color}")) + "\n");
         text.Append("badges: " + string.Join(", ", Badges.Select(b => b + " " + Active.First(g => g.name == b).GetComponent<Image>().color)) + "\n");
         text.Append("BGM button " + (GameObject.Find("BGM") != null ? "active" : "inactive") + "\n");
         foreach (GameObject g in Active.Where(g => g.GetComponent<AudioSource>() != null))
