@@ -90,7 +90,7 @@ public class Player
         Vector3 p = Camera.WorldToScreenPoint(g.transform.position);
         float size = g.transform.sizeDelta.x * Scale(g.transform) * 100;
         Graphic graphic = g.GetComponent<Graphic>();
-        return $"{new string(' ', 2 * depth)}{g.name} at ({p.x:0}, {p.y:0}) size {size:0.#}{(graphic == null ? "" : " color " + graphic.color)}\n";
+        return $"{new string(' ', 2 * depth)}{g.transform.parent.name}/{g.name} at ({p.x:0}, {p.y:0}) size {size:0.#}{(graphic == null ? "" : " color " + graphic.color)}\n";
     }
 
     static float Scale(Transform t) => t == null ? 1 : t.localScale.x * Scale(t.parent);
@@ -117,6 +117,7 @@ public class Player
         foreach (GameObject g in Active)
         {
             if (Listed.Contains(g.name)) List(text, g, 1);
+            else if (g.GetComponent<ClearBonusSlotsManager>() != null && g.GetComponent<Image>().color.a > 0) text.Append(Describe(g, 1));
             else if (new[] { "WarningMessage", "Inflates", "Dome" }.Any(g.name.StartsWith))
             {
                 text.Append(Describe(g, 1));
