@@ -46,6 +46,7 @@ namespace UnityEngine
             Invokes.Clear();
             hovered = null;
             FrameCount = 0;
+            MousePosition = Vector3.zero;
             ClickedButton = -1;
             HeldButtons.Clear();
             Resources.Assets.Clear();
