@@ -346,9 +346,8 @@ public class GameManager : MonoBehaviour
         if (this.BestReducedCircles >= 1000 &&
             this.Circlesx1000.GetComponent<Image>().color == Color.red)
         {
-            // Mode 2 also queues the new-music notice after the achievement notice.
             if (PlayerPrefs.GetInt("AlreadyUnlockedBestReducedCirclesx1000") == 0)
-                this.StartCoroutine_Auto(this.ExtraUnlocked(2));
+                this.StartCoroutine_Auto(this.ExtraUnlocked(1));
             this.Circlesx1000.GetComponent<Image>().color = Color.green;
             PlayerPrefs.SetInt("AlreadyUnlockedBestReducedCirclesx1000", this.BestReducedCircles);
         }
@@ -381,8 +380,9 @@ public class GameManager : MonoBehaviour
         {
             if (this.Scorex1000.GetComponent<Image>().color == Color.red)
             {
+                // Mode 2 also queues the new-music notice after the achievement notice.
                 if (PlayerPrefs.GetInt("AlreadyUnlockedBestScorex1000") == 0)
-                    this.StartCoroutine_Auto(this.ExtraUnlocked(1));
+                    this.StartCoroutine_Auto(this.ExtraUnlocked(2));
                 this.Scorex1000.GetComponent<Image>().color = Color.green;
                 // Reaching 1000 score enables the second music track; Start hides it again each
                 // session until this check passes.

@@ -6,11 +6,11 @@ public class SettingsManager : MonoBehaviour {
 
     public virtual void Start () {
 
-        // The volumes and the label are applied from the slider's stored value at load. The int
+        // The slider's own volume and label are applied from its stored value at load. The int
         // argument is not read.
-        MusicSlider (0);
+        if (name == "MusicSlider") MusicSlider (0);
 
-        EffectsSlider (0);
+        else EffectsSlider (0);
 
     }
 
