@@ -47,7 +47,7 @@ public static class Scene
         for (int i = 1; i <= 5; i++)
         {
             GameObject clear = Node("ClearSlot" + i, slots, 0, 120 - 60 * (i - 1), 20, 20);
-            clear.AddComponent<Image>();
+            clear.AddComponent<Image>().color = new Color(1, 1, 1, 0);
             clear.AddComponent<ClearBonusSlotsManager>();
             Trigger(clear).Add(EventTriggerType.PointerClick, clear, "ClearSlot");
             Node("ClearSlotIcon", clear, 0, 0, 20, 20).AddComponent<Image>();

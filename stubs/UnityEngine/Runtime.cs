@@ -105,7 +105,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => Engine.DeltaTime;
-        public static float time => (float)Engine.Now;
     }
 
     public static class Input
