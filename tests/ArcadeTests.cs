@@ -20,7 +20,10 @@ public class ArcadeTests
         Assert.Equal("Score: 0\nScore Multiplier: 1\nClick Power: 3.3\nCircles Destroyed: 0", Game.Text("GameInfo"));
         Assert.Equal(2, Game.Circles.childCount);
         foreach (Transform circle in Game.Circles)
+        {
             Assert.InRange(circle.localPosition.x, -180, 180);
+            Assert.InRange(circle.localPosition.y, -180, 180);
+        }
         Assert.Contains("EffectsSound (volume 1): Click", play);
     }
 }

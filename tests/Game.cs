@@ -11,7 +11,7 @@ using Xunit;
 public sealed class Game : IDisposable
 {
     public readonly string Prefs;
-    public Player Player { get; private set; }
+    public readonly Player Player;
 
     public Game(int seed = 1, string prefs = null)
     {

@@ -8,7 +8,6 @@ using UnityEngine.UI;
 
 public class Player
 {
-    static readonly string[] Badges = { "Circlesx10", "Circlesx100", "Circlesx1000", "Bossx1", "Bossx10", "Bossx50", "Scorex1000", "Scorex10000", "Scorex50000" };
     static readonly string[] Listed = { "CirclesContainer", "BonusContainer", "ScoreNotifierContainer", "Slot1", "Slot2", "Slot3", "Slot4", "Slot5" };
 
     public Player(int seed, string prefsPath) => Scene.Load(seed, prefsPath);
@@ -88,12 +87,10 @@ public class Player
     static string Describe(GameObject g, int depth)
     {
         Vector3 p = Camera.WorldToScreenPoint(g.transform.position);
-        float size = g.transform.sizeDelta.x * Scale(g.transform) * 100;
+        float size = g.transform.sizeDelta.x * g.transform.lossyScale * 100;
         Graphic graphic = g.GetComponent<Graphic>();
         return $"{new string(' ', 2 * depth)}{g.transform.parent.name}/{g.name} at ({p.x:0}, {p.y:0}) size {size:0.#}{(graphic == null ? "" : " color " + graphic.color)}\n";
     }
-
-    static float Scale(Transform t) => t == null ? 1 : t.localScale.x * Scale(t.parent);
 
     static void List(StringBuilder text, GameObject g, int depth)
     {
@@ -126,7 +123,7 @@ public class Player
         }
         text.Append("fills: " + string.Join(", ", Active.Where(g => g.GetComponent<Image>() is Image i && i.fillAmount < 1)
             .Select(g => $"{g.transform.parent.name}/{g.name} {g.GetComponent<Image>().fillAmount:0.###} {g.GetComponent<Image>().color}")) + "\n");
-        text.Append("badges: " + string.Join(", ", Badges.Select(b => b + " " + Active.First(g => g.name == b).GetComponent<Image>().color)) + "\n");
+        text.Append("badges: " + string.Join(", ", Scene.Badges.Select(b => b + " " + Active.First(g => g.name == b).GetComponent<Image>().color)) + "\n");
         text.Append("BGM button " + (GameObject.Find("BGM") != null ? "active" : "inactive") + "\n");
         foreach (GameObject g in Active.Where(g => g.GetComponent<AudioSource>() != null))
         {

@@ -11,7 +11,7 @@ using Random = UnityEngine.Random;
 
 public static class Scene
 {
-    static readonly string[] Badges = { "Circlesx10", "Circlesx100", "Circlesx1000", "Bossx1", "Bossx10", "Bossx50", "Scorex1000", "Scorex10000", "Scorex50000" };
+    public static readonly string[] Badges = { "Circlesx10", "Circlesx100", "Circlesx1000", "Bossx1", "Bossx10", "Bossx50", "Scorex1000", "Scorex10000", "Scorex50000" };
 
     /// <summary>Loads the scene as a fresh start of the player would: static fields of the scripts at their defaults.</summary>
     public static void Load(int seed, string prefsPath)

@@ -175,7 +175,7 @@ namespace UnityEngine
         public Transform parent { get; private set; }
         public int childCount => children.Count;
 
-        internal float lossyScale => localScale.x * (parent == null ? 1 : parent.lossyScale);
+        public float lossyScale => localScale.x * (parent == null ? 1 : parent.lossyScale);
 
         public Vector3 position
         {
