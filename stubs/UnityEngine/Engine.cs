@@ -108,10 +108,10 @@ namespace UnityEngine
                 if (Call(s, "Start") is IEnumerator routine) StartCoroutine(s, routine, null);
             }
             foreach (MonoBehaviour s in scripts)
-                if (s.started && s.enabled && !s.destroyed && s.gameObject.activeInHierarchy) Call(s, "Update");
+                if (s.started && s.enabled && s.gameObject.activeInHierarchy) Call(s, "Update");
 
             foreach (Repeating r in Invokes.ToList())
-                if (!r.owner.destroyed && Now >= r.next - 1e-9)
+                if (Now >= r.next - 1e-9)
                 {
                     r.next += r.rate;
                     r.method.Invoke(r.owner, null);
@@ -120,7 +120,7 @@ namespace UnityEngine
             foreach (Coroutine c in Coroutines.ToList())
             {
                 if (!Coroutines.Contains(c) || c.startFrame == FrameCount || Now < c.resumeAt - 1e-9) continue;
-                if (c.owner.destroyed || !Step(c)) Coroutines.Remove(c);
+                if (!Step(c)) Coroutines.Remove(c);
             }
 
             foreach (GameObject g in PendingDestroy.ToList())

@@ -76,7 +76,6 @@ namespace UnityEngine
         }
 
         public RectTransform transform => (RectTransform)components[0];
-        public GameObject gameObject => this;
         public bool activeSelf { get; internal set; } = true;
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value) => activeSelf = value;
@@ -197,8 +196,7 @@ namespace UnityEngine
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             Vector3 world = position;
-            if (parent != null) parent.children.Remove(this);
-            else Engine.Roots.Remove(gameObject);
+            Detach();
             parent = newParent;
             if (parent != null) parent.children.Add(this);
             else Engine.Roots.Add(gameObject);
