@@ -6,9 +6,8 @@ using Xunit;
 public class BonusTests
 {
     static Transform Slot(int n) => GameObject.Find("Slot" + n).transform;
-    static float Fill(Transform circle) => circle.FindChild("TimeRemainingProgressbar").GetComponent<Image>().fillAmount;
     /// <summary>The first plain circle whose timer has started.</summary>
-    static Transform PlainCircle() => Game.Circles.Cast<Transform>().First(c => c.GetComponent<CircleManager>() != null && Fill(c) < 1);
+    static Transform PlainCircle() => Game.Circles.Cast<Transform>().First(c => c.GetComponent<CircleManager>() != null && Game.Timer(c) < 1);
 
     /// <summary>Clicks the bonus of the first roll, waits until its effect has started in Slot1, and one frame more for the circles to show it.</summary>
     static Transform ClickFirstBonusIntoSlot1(Game game, string kind, System.Func<bool> started)
@@ -45,9 +44,9 @@ public class BonusTests
         using var game = new Game(181);
         Transform first = ClickFirstBonusIntoSlot1(game, "BonusTimeBreak(Clone)", () => CircleManager.TimeBreak);
         Transform circle = PlainCircle();
-        float fill = Fill(circle);
+        float fill = Game.Timer(circle);
         game.Run("frames 60");
-        Assert.Equal(fill, Fill(circle));
+        Assert.Equal(fill, Game.Timer(circle));
         game.Until(() => GameObject.Find("BonusContainer").transform.childCount == 1, 400);
         Transform copy = GameObject.Find("BonusContainer").transform.Cast<Transform>().Single();
         game.Run("frames 20", "click BonusTimeBreak(Clone)");
@@ -59,7 +58,7 @@ public class BonusTests
         Assert.True(first == null);
         Assert.False(CircleManager.TimeBreak);
         game.Run("frames 10");
-        Assert.True(Fill(circle) < fill);
+        Assert.True(Game.Timer(circle) < fill);
     }
 
     [Fact]
@@ -68,9 +67,9 @@ public class BonusTests
         using var game = new Game(26);
         ClickFirstBonusIntoSlot1(game, "BonusIncrementLifeCircles(Clone)", () => CircleManager.DestroyCirclesSpeedBonusValue > 0);
         Transform circle = PlainCircle();
-        float fill = Fill(circle);
+        float fill = Game.Timer(circle);
         game.Run("frames 10");
-        Assert.Equal(10 * (0.005f - CircleManager.DestroyCirclesSpeedBonusValue), fill - Fill(circle), 3);
+        Assert.Equal(10 * (0.005f - CircleManager.DestroyCirclesSpeedBonusValue), fill - Game.Timer(circle), 3);
     }
 
     [Fact]

@@ -32,6 +32,7 @@ public sealed class Game : IDisposable
     public static bool Shown(string name) => GameObject.Find(name).GetComponent<Animator>().Shown;
     public static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
     public static Transform Circles => GameObject.Find("CirclesContainer").transform;
+    public static float Timer(Transform circle) => circle.FindChild("TimeRemainingProgressbar").GetComponent<Image>().fillAmount;
 
     /// <summary>Points at the object, as `mouse X Y` with its screen place would.</summary>
     public string PointAt(Transform target)

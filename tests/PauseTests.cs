@@ -6,7 +6,7 @@ using Xunit;
 public class PauseTests
 {
     static Image Fill(string path) => GameObject.Find(path.Split('/')[0]).transform.FindChild(path.Split('/')[1]).GetComponent<Image>();
-    static float Timer => Game.Circles.Cast<Transform>().Last().FindChild("TimeRemainingProgressbar").GetComponent<Image>().fillAmount;
+    static float Timer => Game.Timer(Game.Circles.Cast<Transform>().Last());
 
     [Fact]
     public void PauseFreezesTheGameAndLeavingFromPauseRestoresTheMenuWithoutStatistics()

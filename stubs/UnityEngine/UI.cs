@@ -29,11 +29,11 @@ namespace UnityEngine.UI
     public class Slider : Behaviour
     {
         float current;
-        public float minValue, maxValue = 1;
+        public float maxValue = 1;
         /// <summary>The value-changed calls: each a target, a method and its argument.</summary>
         public readonly List<(GameObject target, string method, object argument)> Calls = new List<(GameObject, string, object)>();
 
-        public float value { get => current; set => current = value < minValue ? minValue : value > maxValue ? maxValue : value; }
+        public float value { get => current; set => current = value < 0 ? 0 : value > maxValue ? maxValue : value; }
 
         /// <summary>Sets the value as the player's drag would, and makes the value-changed calls.</summary>
         public void Slide(float to)
