@@ -135,12 +135,14 @@ public class CircleManager : MonoBehaviour {
 			}
 			while (DestroyCirclesTime > (float)0) {
 				if (!Camera.main.GetComponent<GameManager>().GamePaused && !Camera.main.GetComponent<GameManager>().GameOver && !TimeBreak && !Camera.main.GetComponent<GameManager>().DebugMode) {
+					// The speeds are amounts per frame at 60 frames a second; scaled by deltaTime, a
+					// circle lasts as long at any frame rate.
 					if (!transform.parent.name.Contains("SuperCircle")) {
 						if (Camera.main.GetComponent<GameManager>().DestroyCirclesSpeed - DestroyCirclesSpeedBonusValue > (float)0) {
-							DestroyCirclesTime -= Camera.main.GetComponent<GameManager>().DestroyCirclesSpeed - DestroyCirclesSpeedBonusValue;
+							DestroyCirclesTime -= (Camera.main.GetComponent<GameManager>().DestroyCirclesSpeed - DestroyCirclesSpeedBonusValue) * 60 * Time.deltaTime;
 						}
 					} else if (Camera.main.GetComponent<GameManager>().DestroySuperCirclesSpeed - DestroyCirclesSpeedBonusValue > (float)0) {
-						DestroyCirclesTime -= Camera.main.GetComponent<GameManager>().DestroySuperCirclesSpeed - DestroyCirclesSpeedBonusValue;
+						DestroyCirclesTime -= (Camera.main.GetComponent<GameManager>().DestroySuperCirclesSpeed - DestroyCirclesSpeedBonusValue) * 60 * Time.deltaTime;
 					}
 					TimeRemainingText.GetComponent<Text>().text = (Mathf.Round(DestroyCirclesTime * (float)100) / (float)100).ToString();
 				}
@@ -153,7 +155,7 @@ public class CircleManager : MonoBehaviour {
 			LocalScore += Mathf.CeilToInt(InitCircleSize);
 			if (TimeRemainingProgressbar != null && TimeRemainingText != null) {
 				if (!transform.parent.name.Contains("SuperCircle")) {
-					ScoreNotifier = (GameObject)Instantiate((GameObject)Resources.Load("Prefabs/Notifier", typeof(GameObject)), Pos, new Quaternion((float)0, (float)0, (float)0, (float)0));
+					ScoreNotifier = (GameObject)Instantiate((GameObject)Resources.Load("Prefabs/Notifier", typeof(GameObject)), Pos, Quaternion.identity);
 					ScoreNotifier.transform.SetParent(GameObject.Find("ScoreNotifierContainer").transform, false);
 					ScoreNotifier.GetComponent<Text>().color = Col;
 					if (!Missed) {

@@ -180,8 +180,8 @@ public class GameManager : MonoBehaviour
 
     public virtual void Load()
     {
-        this.MusicVolume = PlayerPrefs.GetInt("MusicVolume");
-        this.EffectsVolume = PlayerPrefs.GetInt("EffectsVolume");
+        this.MusicVolume = PlayerPrefs.GetFloat("MusicVolume");
+        this.EffectsVolume = PlayerPrefs.GetFloat("EffectsVolume");
         this.BestReducedCircles = PlayerPrefs.GetInt("BestReducedCircles");
         this.BestBossDestroyed = PlayerPrefs.GetInt("BestBossDestroyed");
         this.BestScore = PlayerPrefs.GetInt("BestScore");
@@ -189,10 +189,8 @@ public class GameManager : MonoBehaviour
 
     public virtual void Save()
     {
-        // Volumes are stored as whole numbers, so a fractional volume read from an audio source is
-        // truncated on save.
-        PlayerPrefs.SetInt("MusicVolume", (int) this.MusicVolume);
-        PlayerPrefs.SetInt("EffectsVolume", (int) this.EffectsVolume);
+        PlayerPrefs.SetFloat("MusicVolume", this.MusicVolume);
+        PlayerPrefs.SetFloat("EffectsVolume", this.EffectsVolume);
         PlayerPrefs.SetInt("BestReducedCircles", this.BestReducedCircles);
         PlayerPrefs.SetInt("BestBossDestroyed", this.BestBossDestroyed);
         PlayerPrefs.SetInt("BestScore", this.BestScore);
@@ -217,17 +215,15 @@ public class GameManager : MonoBehaviour
             if (!this.GamePaused && !this.GameOver && !this.DebugMode)
             {
                 // Example: at 0.1 per second the delay passes the 0.5 limit after 5 seconds of
-                // play; from then on click power drops by 0.01 each frame until it is clamped at
-                // 0.
+                // play; from then on click power drops by 0.01 a frame at 60 frames a second (0.6 a
+                // second at any frame rate) until it is clamped at 0.
                 this.InputSpeedDelay +=
                     this.TimeInputSpeedDelay * Time.deltaTime;
                 if (!(this.InputSpeedDelay <=
                       this.MaxInputSpeedDelay))
                 {
-                    // The drain is per frame, not scaled by deltaTime, so a higher frame rate
-                    // empties click power faster.
                     if (!(this.ClickPower <=
-                          0)) this.ClickPower -= this.TimeClickPower;
+                          0)) this.ClickPower -= this.TimeClickPower * 60 * Time.deltaTime;
                     if (!(this.ClickPower >=
                           0)) this.ClickPower = 0;
                 }
@@ -282,8 +278,8 @@ public class GameManager : MonoBehaviour
                                                   .anchoredPosition.y > this.MaxPauseMenuShowPos))
                 if (!Input.GetButton("P") && !Input.GetButton("Cancel"))
                     this.PausePressed = false;
-            // The menu counts as open once its y position is at or below MaxPauseMenuShowPos
-            // (-350).
+            // The label and the return frame are set once the menu is hidden (at or below
+            // MaxPauseMenuShowPos, -350), so they come in with it on the next pause.
             if (!(GameObject.Find("PauseMenu").GetComponent<RectTransform>().anchoredPosition.y >
                   this.MaxPauseMenuShowPos))
             {
@@ -569,6 +565,10 @@ public class GameManager : MonoBehaviour
         this.ScoreMultiplier = this.InitScoreMultiplier;
         this.ClickPower = this.InitClickPower;
         this.BossRushLives = this.InitBossRushLives;
+        this.Score = 0;
+        this.ReducedCircles = 0;
+        this.ReducedSuperCircles = 0;
+        this.BossDestroyed = 0;
         if (!FromPause)
         {
             GameObject.Find("PauseMenu").GetComponent<Animator>().SetTrigger("Pause");

@@ -90,7 +90,7 @@ public class SuperCircleManager : MonoBehaviour {
 					Col = new Color(0 , 0.39f , 1 , 1);
 				else
 					Col = Color.red;
-				GameObject ScoreNotifier = (GameObject) Instantiate(Resources.Load("Prefabs/Notifier" , typeof(GameObject)) , Pos , new Quaternion(0 , 0 , 0 , 0));
+				GameObject ScoreNotifier = (GameObject) Instantiate(Resources.Load("Prefabs/Notifier" , typeof(GameObject)) , Pos , Quaternion.identity);
 				ScoreNotifier.transform.SetParent(GameObject.Find("ScoreNotifierContainer").transform , false);
 				ScoreNotifier.GetComponent<Text>().color = Col;
 				if(!Missed)

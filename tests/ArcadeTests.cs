@@ -58,11 +58,13 @@ public class ArcadeRulesTests
     public void ClickPowerRunningOutEndsTheGameAndSubmitsTheStatistics()
     {
         using var game = new Game();
-        game.Run("frames 5", "click ArcadeMode");
+        game.Run("frames 5", "click ArcadeMode", "frames 2");
+        game.Reduce(Game.Circles.Cast<Transform>().First());
+        int score = Game.Manager.Score;
         game.Until(() => Game.Manager.GameOver);
         Assert.Equal(0, Game.Manager.ClickPower);
-        Assert.Equal(new[] { "kongregate.stats.submit(BestReducedCircles, 0)", "kongregate.stats.submit(BestBossDestroyed, 0)",
-            "kongregate.stats.submit(BestScore, 0)" }, Application.Calls);
+        Assert.Equal(new[] { "kongregate.stats.submit(BestReducedCircles, 1)", "kongregate.stats.submit(BestBossDestroyed, 0)",
+            $"kongregate.stats.submit(BestScore, {score})" }, Application.Calls);
         game.Run("frames 1");
         Assert.True(Game.Shown("ExternalFrameGameOver"));
         Assert.False(Game.Shown("GUIStats") || Game.Shown("GUIClickDelay"));
@@ -76,5 +78,20 @@ public class ArcadeRulesTests
 
         game.Run("click ArcadeMode", "frames 1");
         Assert.False(Game.Manager.GameOver || Game.Shown("PauseMenu"));
+        Assert.Equal("Score: 0\nScore Multiplier: 1\nClick Power: 3.3\nCircles Destroyed: 0", Game.Text("GameInfo"));
+    }
+
+    [Fact]
+    public void CircleTimersAndClickPowerDrainAsMuchASecondAtHalfTheFrameRate()
+    {
+        using var game = new Game();
+        Engine.DeltaTime = 1f / 30;
+        game.Run("frames 5", "click ArcadeMode");
+        game.Until(() => Game.Manager.ClickPower < 3.3f);
+        Transform circle = Game.Circles.Cast<Transform>().First(c => c.GetComponent<CircleManager>() != null && Game.Timer(c) is > 0.3f and < 1);
+        float fill = Game.Timer(circle), power = Game.Manager.ClickPower;
+        game.Run("frames 10");
+        Assert.Equal(10 * 2 * 0.005f, fill - Game.Timer(circle), 3);
+        Assert.Equal(10 * 2 * 0.01f, power - Game.Manager.ClickPower, 3);
     }
 }

@@ -26,5 +26,9 @@ public class BossRushTests
         game.Until(() => boss == null, 5);
         Assert.Equal(1, Game.Manager.BossDestroyed);
         Assert.Equal(3, Game.Manager.BossRushLives);
+
+        game.Until(() => Game.Manager.GameOver, 20000);
+        game.Run("click ReturnToMenu", "frames 60", "click BossRush", "frames 1");
+        Assert.Equal("Remaining Lives: 3\nBoss Destroyed: 0", Game.Text("GameInfo"));
     }
 }

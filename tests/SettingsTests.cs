@@ -34,9 +34,11 @@ public class SettingsTests
         first.Run("frames 5", "click ArcadeMode", "frames 2");
         first.Reduce(Game.Circles.Cast<Transform>().First());
         int score = Game.Manager.Score;
-        first.Run("frames 200");
+        first.Run("slide MusicSlider 74", "frames 200");
 
         var second = new Game(2, first.Prefs);
+        Game.Manager.Load();
+        Assert.Equal(0.74f, Game.Manager.MusicVolume, 5);
         second.Run("frames 1");
         Assert.Equal($"HighScore: {score}\nMax Reduced Circles: 1\nMax Boss Destroyed: 0", Game.Text("MaxScores"));
     }

@@ -11,7 +11,8 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float DeltaTime = 1f / 60;
+        /// <summary>The length of a frame: 1/60 s, unless a test sets another frame rate.</summary>
+        public static float DeltaTime = 1f / 60;
 
         public static readonly List<GameObject> Roots = new List<GameObject>();
         internal static readonly List<GameObject> PendingDestroy = new List<GameObject>();
@@ -20,7 +21,7 @@ namespace UnityEngine
         static GameObject hovered;
 
         public static int FrameCount { get; private set; }
-        public static double Now => FrameCount / 60.0;
+        public static double Now { get; private set; }
 
         /// <summary>The pointer in screen pixels (800×600, y up).</summary>
         public static Vector3 MousePosition;
@@ -46,6 +47,8 @@ namespace UnityEngine
             Invokes.Clear();
             hovered = null;
             FrameCount = 0;
+            DeltaTime = 1f / 60;
+            Now = 0;
             MousePosition = Vector3.zero;
             ClickedButton = -1;
             HeldButtons.Clear();
@@ -132,6 +135,7 @@ namespace UnityEngine
             Coroutines.RemoveAll(c => c.owner.destroyed);
             Invokes.RemoveAll(r => r.owner.destroyed);
             FrameCount++;
+            Now += DeltaTime;
         }
 
         static void MarkDestroyed(GameObject g)

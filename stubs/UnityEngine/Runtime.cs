@@ -2,6 +2,7 @@
 // PlayerPrefs, Time, Input, Debug, Application and WaitForSeconds.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -78,7 +79,7 @@ namespace UnityEngine
     /// <summary>Kept in a text file of key=value lines whose path the host sets.</summary>
     public static class PlayerPrefs
     {
-        static Dictionary<string, int> values = new Dictionary<string, int>();
+        static Dictionary<string, string> values = new Dictionary<string, string>();
         static string file;
 
         public static string Path
@@ -88,14 +89,21 @@ namespace UnityEngine
             {
                 file = value;
                 values = File.Exists(file)
-                    ? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]))
-                    : new Dictionary<string, int>();
+                    ? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => p[1])
+                    : new Dictionary<string, string>();
             }
         }
 
-        public static int GetInt(string key) => values.TryGetValue(key, out int v) ? v : 0;
+        public static int GetInt(string key) => values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : 0;
 
-        public static void SetInt(string key, int value)
+        public static float GetFloat(string key) =>
+            values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : 0;
+
+        public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
+
+        public static void SetFloat(string key, float value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
+
+        static void Set(string key, string value)
         {
             values[key] = value;
             if (file != null) File.WriteAllLines(file, values.Select(p => p.Key + "=" + p.Value));
