@@ -250,15 +250,15 @@ public class BonusManager : MonoBehaviour
 	{
 		float RandomAdditionalValue = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(GameManager.GetProbability(8));
 		CircleManager.NewCircleSizeBonusValue = new Vector2(RandomAdditionalValue, RandomAdditionalValue);
-		// The gauge drains by ReduceLifeBonusPower per frame, not per second: at 0.002 it lasts
-		// 500 unpaused frames.
+		// The gauge drains by ReduceLifeBonusPower a frame at 60 frames a second, scaled by
+		// deltaTime: at 0.002 it lasts 500 unpaused frames, about 8 seconds at any frame rate.
 		while (this.GetComponent<Image>().fillAmount > (float)0)
 		{
 			if (!((Component)Camera.main).GetComponent<GameManager>().DebugMode)
 			{
 				if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
 				{
-					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - ((Component)Camera.main).GetComponent<GameManager>().ReduceLifeBonusPower;
+					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - ((Component)Camera.main).GetComponent<GameManager>().ReduceLifeBonusPower * 60 * Time.deltaTime;
 				}
 			}
 			yield return null;
@@ -278,7 +278,7 @@ public class BonusManager : MonoBehaviour
 			{
 				if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
 				{
-					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - ((Component)Camera.main).GetComponent<GameManager>().ReduceLifeBonusPower;
+					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - ((Component)Camera.main).GetComponent<GameManager>().ReduceLifeBonusPower * 60 * Time.deltaTime;
 				}
 			}
 			yield return null;
@@ -296,7 +296,7 @@ public class BonusManager : MonoBehaviour
 			{
 				if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
 				{
-					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - ((Component)Camera.main).GetComponent<GameManager>().ReduceLifeBonusPower;
+					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - ((Component)Camera.main).GetComponent<GameManager>().ReduceLifeBonusPower * 60 * Time.deltaTime;
 				}
 			}
 			yield return null;
@@ -327,7 +327,7 @@ public class BonusManager : MonoBehaviour
 			{
 				if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
 				{
-					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - ((Component)Camera.main).GetComponent<GameManager>().ReduceLifeBonusPower;
+					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - ((Component)Camera.main).GetComponent<GameManager>().ReduceLifeBonusPower * 60 * Time.deltaTime;
 				}
 			}
 			yield return null;
