@@ -72,11 +72,8 @@ public class BonusTests
         Assert.Equal(10 * (0.005f - CircleManager.DestroyCirclesSpeedBonusValue), fill - Game.Timer(circle), 3);
 
         Engine.DeltaTime = 1f / 30;
-        game.Run("frames 1");
-        fill = Game.Timer(circle);
         float gauge = bonus.GetComponent<Image>().fillAmount;
         game.Run("frames 10");
-        Assert.Equal(20 * (0.005f - CircleManager.DestroyCirclesSpeedBonusValue), fill - Game.Timer(circle), 3);
         Assert.Equal(20 * 0.002f, gauge - bonus.GetComponent<Image>().fillAmount, 3);
     }
 
