@@ -169,9 +169,9 @@ public class BonusManager : MonoBehaviour
 		// to Slot5 all have a child, and then SlotFree stays null.
 		for (int i = (int)1; i <= 5; SlotChecked++, i++)
 		{
-			if (GameObject.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Slot", i)).transform.childCount == 0)
+			if (GameObject.Find("Slot" + i).transform.childCount == 0)
 			{
-				SlotFree = GameObject.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("Slot", i));
+				SlotFree = GameObject.Find("Slot" + i);
 				break;
 			}
 		}
@@ -248,7 +248,7 @@ public class BonusManager : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator IncrementReducingCircles()
 	{
-		float RandomAdditionalValue = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(GameManager.GetProbability(8));
+		float RandomAdditionalValue = (int)GameManager.GetProbability(8);
 		CircleManager.NewCircleSizeBonusValue = new Vector2(RandomAdditionalValue, RandomAdditionalValue);
 		// The gauge drains by ReduceLifeBonusPower a frame at 60 frames a second, scaled by
 		// deltaTime: at 0.002 it lasts 500 unpaused frames, about 8 seconds at any frame rate.
@@ -271,7 +271,7 @@ public class BonusManager : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator IncrementLifeCircles()
 	{
-		CircleManager.DestroyCirclesSpeedBonusValue = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(GameManager.GetProbability(9));
+		CircleManager.DestroyCirclesSpeedBonusValue = (float)GameManager.GetProbability(9);
 		while (this.GetComponent<Image>().fillAmount > (float)0)
 		{
 			if (!((Component)Camera.main).GetComponent<GameManager>().DebugMode)

@@ -221,7 +221,7 @@ public class ClearBonusSlotsManager : MonoBehaviour {
 		}
 
 	public virtual void Update () {
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(GetComponentsInChildren(typeof(Transform))[(int)2], "childCount"), 0)) {
+			if (((Transform)GetComponentsInChildren(typeof(Transform))[2]).childCount == 0) {
 				Color FadedColor = GetComponent<Image>().color;
 				FadedColor.a = Mathf.MoveTowards(GetComponent<Image>().color.a, (float)0, 5f * Time.deltaTime);
 				GetComponent<Image>().color = FadedColor;

@@ -20,22 +20,22 @@ public class DomeManager : UnityEngine.MonoBehaviour
 			int circleNumber = circleIndex;
 			if (circleNumber == 1)
 			{
-				transform.FindChild(Boo.Lang.Runtime.RuntimeServices.op_Addition("SelectionCircle", circleIndex)).GetComponent<UnityEngine.RectTransform>().sizeDelta = new UnityEngine.Vector2(UnityEngine.Mathf.Round(domeSize.x / (float)1.25), UnityEngine.Mathf.Round(domeSize.y / (float)1.25));
+				transform.FindChild("SelectionCircle" + circleIndex).GetComponent<UnityEngine.RectTransform>().sizeDelta = new UnityEngine.Vector2(UnityEngine.Mathf.Round(domeSize.x / (float)1.25), UnityEngine.Mathf.Round(domeSize.y / (float)1.25));
 			}
 			else if (circleNumber == 2)
 			{
-				transform.FindChild(Boo.Lang.Runtime.RuntimeServices.op_Addition("SelectionCircle", circleIndex)).GetComponent<UnityEngine.RectTransform>().sizeDelta = new UnityEngine.Vector2(UnityEngine.Mathf.Round(domeSize.x / (float)1.65), UnityEngine.Mathf.Round(domeSize.y / (float)1.65));
+				transform.FindChild("SelectionCircle" + circleIndex).GetComponent<UnityEngine.RectTransform>().sizeDelta = new UnityEngine.Vector2(UnityEngine.Mathf.Round(domeSize.x / (float)1.65), UnityEngine.Mathf.Round(domeSize.y / (float)1.65));
 			}
 			else if (circleNumber == 3)
 			{
-				transform.FindChild(Boo.Lang.Runtime.RuntimeServices.op_Addition("SelectionCircle", circleIndex)).GetComponent<UnityEngine.RectTransform>().sizeDelta = new UnityEngine.Vector2(UnityEngine.Mathf.Round(domeSize.x / (float)2.45), UnityEngine.Mathf.Round(domeSize.y / (float)2.45));
+				transform.FindChild("SelectionCircle" + circleIndex).GetComponent<UnityEngine.RectTransform>().sizeDelta = new UnityEngine.Vector2(UnityEngine.Mathf.Round(domeSize.x / (float)2.45), UnityEngine.Mathf.Round(domeSize.y / (float)2.45));
 			}
 			// Rings and dome start fully transparent; HighlightSelectionCircles and DestroyDelay
 			// rely on these alpha 0 starting values.
 			int hiddenAlpha = 0;
-			UnityEngine.Color circleColor = transform.FindChild(Boo.Lang.Runtime.RuntimeServices.op_Addition("SelectionCircle", circleIndex)).GetComponent<UnityEngine.UI.Image>().color;
+			UnityEngine.Color circleColor = transform.FindChild("SelectionCircle" + circleIndex).GetComponent<UnityEngine.UI.Image>().color;
 			circleColor.a = hiddenAlpha;
-			transform.FindChild(Boo.Lang.Runtime.RuntimeServices.op_Addition("SelectionCircle", circleIndex)).GetComponent<UnityEngine.UI.Image>().color = circleColor;
+			transform.FindChild("SelectionCircle" + circleIndex).GetComponent<UnityEngine.UI.Image>().color = circleColor;
 		}
 		int domeAlpha = 0;
 		UnityEngine.Color domeColor = gameObject.GetComponent<UnityEngine.UI.Image>().color;

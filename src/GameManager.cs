@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
@@ -458,7 +457,6 @@ public class GameManager : MonoBehaviour
     /// Each Method returns a different type: bool for 0, 4 and 5; int for 1, 2, 6, 7 and 8; Vector3
     /// for 3; float for 9; null for anything else.
     /// </summary>
-    [DuckTyped]
     public static object GetProbability(int Method)
     {
         int num = Method;

@@ -190,14 +190,13 @@ public class WarningManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The argument is an object, so the Boo equality helper compares the boxed value. Any value
+    /// The argument is an object, so Equals compares the boxed value. Any value
     /// other than 0 to 4 returns null, and concatenating null adds nothing, which shortens the
     /// displayed text.
     /// </summary>
     public virtual string RandomSymbol(object RandomResult)
     {
-        object symbolIndex = RandomResult;
-        return Boo.Lang.Runtime.RuntimeServices.EqualityOperator(symbolIndex, 0)?"♤": Boo.Lang.Runtime.RuntimeServices.EqualityOperator(symbolIndex, 1)?"♧": Boo.Lang.Runtime.RuntimeServices.EqualityOperator(symbolIndex, 2)?"♢": Boo.Lang.Runtime.RuntimeServices.EqualityOperator(symbolIndex, 3)?"♔": Boo.Lang.Runtime.RuntimeServices.EqualityOperator(symbolIndex, 4)?"♛":  null ;
+        return Equals(RandomResult, 0)?"♤": Equals(RandomResult, 1)?"♧": Equals(RandomResult, 2)?"♢": Equals(RandomResult, 3)?"♔": Equals(RandomResult, 4)?"♛":  null ;
     }
 
 }
