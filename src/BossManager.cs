@@ -12,28 +12,28 @@ public class BossManager : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator Start()
 	{
-		FillTimeDestroyInternalFrame = ((GameObject)(GameObject.Find("TimeDestroyInternalFrame").transform.FindChild("Fill")).gameObject);
-		foreach ( Transform i  in this.GetComponentsInChildren( typeof(Transform))) {
-			if (i.name.Contains("Circle")) {
+		FillTimeDestroyInternalFrame = GameObject.Find("TimeDestroyInternalFrame").transform.FindChild("Fill").gameObject;
+		foreach ( Transform Child  in this.GetComponentsInChildren( typeof(Transform))) {
+			if (Child.name.Contains("Circle")) {
 				// The array always keeps one spare trailing slot: each hit fills the last slot and
 				// then grows the array, so with three circles it ends at length 4 and every loop
 				// below stops at Length - 1.
-				BossCircles[BossCircles.Length - 1] = ((GameObject)(i).gameObject);
+				BossCircles[BossCircles.Length - 1] = Child.gameObject;
 				System.Array.Resize(ref BossCircles, BossCircles.Length + 1);
 			}
 		}
 		{
 			for( int i = 0; i < BossCircles.Length - 1; i++ )
 			{
-				Color color  = (Color)(BossCircles[i].GetComponent<UnityEngine.UI.Image>().color);
-				 color.a = (float)(0);
-				((UnityEngine.UI.Image)BossCircles[i].GetComponent<UnityEngine.UI.Image>()).color = (Color)(color);
+				Color color  = BossCircles[i].GetComponent<UnityEngine.UI.Image>().color;
+				 color.a = 0;
+				BossCircles[i].GetComponent<UnityEngine.UI.Image>().color = color;
 			}
 		}
 		// The bar fills by 0.05 each frame, taking twenty frames, before the fade-in and the
 		// colour cycle start.
 		while (FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().fillAmount < 1) {
-			FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().fillAmount += (float)(0.05);
+			FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().fillAmount += 0.05f;
 			yield return null;}
 
 		this.StartCoroutine_Auto(ScaleAlpha()); this.StartCoroutine("ColorCycle");
@@ -42,39 +42,39 @@ public class BossManager : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (((GameManager)((Camera)Camera.main).GetComponent(typeof(GameManager))).GameOver == true) {
-			GameObject.Destroy( ((GameObject)(this).gameObject));
+		if (Camera.main.GetComponent<GameManager>().GameOver == true) {
+			GameObject.Destroy(gameObject);
 		}
 
-		if (((GameManager)((Camera)Camera.main).GetComponent(typeof(GameManager))).GamePaused == false) {
-			((Transform)(this).transform).Rotate( -Vector3.forward * 5 * Time.deltaTime);
+		if (Camera.main.GetComponent<GameManager>().GamePaused == false) {
+			transform.Rotate(-Vector3.forward * 5 * Time.deltaTime);
 		}
 
 		// The bar eases towards green above 0.7, orange between 0.3 and 0.7, and red below 0.3,
 		// keeping its alpha. At exactly 0.3, 0.7 or 1 none of these apply and the colour is left
 		// as it is.
 		if (FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().fillAmount > 0.7f && FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().fillAmount < 1) {
-			FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().color = (Color)(Color.Lerp( ((UnityEngine.UI.Image)FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>()).color, new Color( 0, 1, 0, (float)FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().color.a), 3 * Time.deltaTime));
+			FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().color = Color.Lerp( FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().color, new Color( 0, 1, 0, FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().color.a), 3 * Time.deltaTime);
 		} else {
 			if (FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().fillAmount > 0.3f && FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().fillAmount < 0.7f) {
-				FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().color = (Color)(Color.Lerp( ((UnityEngine.UI.Image)FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>()).color, new Color( 1, 0.7f, 0, (float)FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().color.a), 3 * Time.deltaTime));
+				FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().color = Color.Lerp( FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().color, new Color( 1, 0.7f, 0, FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().color.a), 3 * Time.deltaTime);
 			} else {
 				if (FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().fillAmount > 0 && FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().fillAmount < 0.3f) {
-					FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().color = (Color)(Color.Lerp( ((UnityEngine.UI.Image)FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>()).color, new Color( 1, 0, 0, (float)FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().color.a), 3 * Time.deltaTime));
+					FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().color = Color.Lerp( FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().color, new Color( 1, 0, 0, FillTimeDestroyInternalFrame.GetComponent<UnityEngine.UI.Image>().color.a), 3 * Time.deltaTime);
 				}
 			}
 		}
 
-		if (( ( ( (Transform)this.transform).childCount == 0) || AllowDestroyObj)) {
-			GameObject.Destroy( ((GameObject)(this).gameObject));
+		if (transform.childCount == 0 || AllowDestroyObj) {
+			GameObject.Destroy(gameObject);
 			// A timeout ending also reaches this point, so the defeat count rises only when the
 			// flag was not set, that is when the parts were cleared.
-			if (AllowDestroyObj == false) ((GameManager)((Camera)Camera.main).GetComponent(typeof(GameManager))).BossDestroyed++;
+			if (AllowDestroyObj == false) Camera.main.GetComponent<GameManager>().BossDestroyed++;
 		}
 
 		// A life is restored only while below the maximum, so it never exceeds MaxBossRushLives.
-		if (( ( ( (Transform)this.transform).childCount == 0) &&  ( (((GameManager)((Camera)Camera.main).GetComponent(typeof(GameManager))).BossRushLives < ((GameManager)((Camera)Camera.main).GetComponent(typeof(GameManager))).MaxBossRushLives))) ) {
-			((GameManager)((Camera)Camera.main).GetComponent(typeof(GameManager))).BossRushLives++;
+		if (transform.childCount == 0 && Camera.main.GetComponent<GameManager>().BossRushLives < Camera.main.GetComponent<GameManager>().MaxBossRushLives) {
+			Camera.main.GetComponent<GameManager>().BossRushLives++;
 		}
 
 	}
@@ -92,10 +92,10 @@ public class BossManager : MonoBehaviour
 			{
 				if (BossCircles[i] != null) {
 					if (BossCircles[i].GetComponent<UnityEngine.UI.Image>().color.a < 1) {
-						float a  = (float)(BossCircles[i].GetComponent<UnityEngine.UI.Image>().color.a + 0.05);
-						Color x  = (Color)(BossCircles[i].GetComponent<UnityEngine.UI.Image>().color);
-						 x.a = (float)(a);
-						((UnityEngine.UI.Image)BossCircles[i].GetComponent<UnityEngine.UI.Image>()).color = (Color)(x);
+						float NewAlpha  = (float)(BossCircles[i].GetComponent<UnityEngine.UI.Image>().color.a + 0.05);
+						Color FadeColor  = BossCircles[i].GetComponent<UnityEngine.UI.Image>().color;
+						 FadeColor.a = NewAlpha;
+						BossCircles[i].GetComponent<UnityEngine.UI.Image>().color = FadeColor;
 					}
 					else {
 						 ObjectsChecked += 1;
@@ -108,8 +108,8 @@ public class BossManager : MonoBehaviour
 		// The counter is reused for the fade-out, so it must be cleared here or the fade-out loop
 		// would end at once.
 		ObjectsChecked = 0;
-		while (((GameObject)(GameObject.Find("TimeDestroyInternalFrame").transform.FindChild("Fill")).gameObject).GetComponent<UnityEngine.UI.Image>().fillAmount > 0) {
-			if (( !((GameManager)((Camera)Camera.main).GetComponent(typeof(GameManager))).GamePaused)) ((GameObject)(GameObject.Find("TimeDestroyInternalFrame").transform.FindChild("Fill")).gameObject).GetComponent<UnityEngine.UI.Image>().fillAmount -= ((GameManager)((Camera)Camera.main).GetComponent(typeof(GameManager))).ReduceLifeBossPower * Time.deltaTime;
+		while (GameObject.Find("TimeDestroyInternalFrame").transform.FindChild("Fill").GetComponent<UnityEngine.UI.Image>().fillAmount > 0) {
+			if (!Camera.main.GetComponent<GameManager>().GamePaused) GameObject.Find("TimeDestroyInternalFrame").transform.FindChild("Fill").GetComponent<UnityEngine.UI.Image>().fillAmount -= Camera.main.GetComponent<GameManager>().ReduceLifeBossPower * Time.deltaTime;
 
 			yield return null;
 		}
@@ -125,10 +125,10 @@ public class BossManager : MonoBehaviour
 			{
 				if (BossCircles[i] != null) {
 					if (BossCircles[i].GetComponent<UnityEngine.UI.Image>().color.a > 0) {
-						float y  = (float)(BossCircles[i].GetComponent<UnityEngine.UI.Image>().color.a - 0.05);
-						Color z  = (Color)(BossCircles[i].GetComponent<UnityEngine.UI.Image>().color);
-						 z.a = (float)(y);
-						((UnityEngine.UI.Image)BossCircles[i].GetComponent<UnityEngine.UI.Image>()).color = (Color)(z);
+						float NewAlpha  = (float)(BossCircles[i].GetComponent<UnityEngine.UI.Image>().color.a - 0.05);
+						Color FadeColor  = BossCircles[i].GetComponent<UnityEngine.UI.Image>().color;
+						 FadeColor.a = NewAlpha;
+						BossCircles[i].GetComponent<UnityEngine.UI.Image>().color = FadeColor;
 					}
 					else {
 						 ObjectsChecked += 1;
@@ -139,7 +139,7 @@ public class BossManager : MonoBehaviour
 			yield return null;
 		}
 
-		((GameManager)((Camera)Camera.main).GetComponent(typeof(GameManager))).BossRushLives--;
+		Camera.main.GetComponent<GameManager>().BossRushLives--;
 		// The flag is set after the life is taken; Update then destroys the object without
 		// counting a defeat.
 		AllowDestroyObj = true;
@@ -154,8 +154,8 @@ public class BossManager : MonoBehaviour
 				// The circle is looked up by name on each pass, so one already cleared is skipped
 				// instead of failing; this relies on children being named Circle0, Circle1 and so
 				// on.
-				if (((Transform)this.transform).FindChild("Circle" + i) != null) ((UnityEngine.UI.Image)((Transform)((Transform)this.transform).FindChild("Circle" + i)).GetComponent<UnityEngine.UI.Image>()).color = (Color)(Color.cyan);
-				while (((GameManager)((Camera)Camera.main).GetComponent(typeof(GameManager))).GamePaused == true) {
+				if (transform.FindChild("Circle" + i) != null) transform.FindChild("Circle" + i).GetComponent<UnityEngine.UI.Image>().color = Color.cyan;
+				while (Camera.main.GetComponent<GameManager>().GamePaused == true) {
 					yield return null;
 				}
 
@@ -166,7 +166,7 @@ public class BossManager : MonoBehaviour
 					yield return null;
 				}
 
-				if (((Transform)this.transform).FindChild("Circle" + i) != null) ((UnityEngine.UI.Image)((Transform)((Transform)this.transform).FindChild("Circle" + i)).GetComponent<UnityEngine.UI.Image>()).color = (Color)(Color.black);
+				if (transform.FindChild("Circle" + i) != null) transform.FindChild("Circle" + i).GetComponent<UnityEngine.UI.Image>().color = Color.black;
 			}
 			yield return null;
 		}
