@@ -16,60 +16,60 @@ public class BonusManager : MonoBehaviour
 		// The starting size is the rest size the hover and press growth eases back to; alpha
 		// starts at 0 so DestroyDelay can fade it in.
 		this.PreviousSize = this.GetComponent<RectTransform>().sizeDelta;
-		Color color = ((Graphic)this.GetComponent<Image>()).color;
-		color.a = (float)0;
-		((Graphic)this.GetComponent<Image>()).color = color;
+		Color color = this.GetComponent<Image>().color;
+		color.a = 0;
+		this.GetComponent<Image>().color = color;
 		this.StartCoroutine_Auto(this.ChangePos());
 		this.StartCoroutine_Auto(this.DestroyDelay());
 	}
 
 	public virtual void Update()
 	{
-		if (!((Component)Camera.main).GetComponent<GameManager>().GameOver)
+		if (!Camera.main.GetComponent<GameManager>().GameOver)
 		{
-			if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
+			if (!Camera.main.GetComponent<GameManager>().GamePaused)
 			{
 				if (!this.Enabled)
 				{
-					if (!((Component)Camera.main).GetComponent<GameManager>().DebugMode)
+					if (!Camera.main.GetComponent<GameManager>().DebugMode)
 					{
-						((Component)this).GetComponent<RectTransform>().anchoredPosition = Vector2.MoveTowards(((Component)this).GetComponent<RectTransform>().anchoredPosition, (Vector2)this.Pos, (float)700 * Time.deltaTime);
+						this.GetComponent<RectTransform>().anchoredPosition = Vector2.MoveTowards(this.GetComponent<RectTransform>().anchoredPosition, this.Pos, 700 * Time.deltaTime);
 					}
-					((Component)this).transform.Rotate(-Vector3.forward * (float)30 * Time.deltaTime);
+					this.transform.Rotate(-Vector3.forward * 30 * Time.deltaTime);
 				}
 				else
 				{
 					// Only the quaternion z is eased toward 0 and the rotation is assigned back,
 					// which Unity normalises, so the icon straightens out once in the slot.
-					float z = Mathf.Lerp(((Component)this).transform.rotation.z, (float)0, (float)5 * Time.deltaTime);
-					Quaternion rotation = ((Component)this).transform.rotation;
+					float z = Mathf.Lerp(this.transform.rotation.z, 0, 5 * Time.deltaTime);
+					Quaternion rotation = this.transform.rotation;
 					rotation.z = z;
-					((Component)this).transform.rotation = rotation;
+					this.transform.rotation = rotation;
 				}
 				if (this.MouseHover == true)
 				{
 					if (Input.GetButton("Fire1") || Input.GetButton("Fire2"))
 					{
-						((Component)this).GetComponent<RectTransform>().sizeDelta = Vector2.MoveTowards(((Component)this).GetComponent<RectTransform>().sizeDelta, this.PreviousSize + new Vector2((float)10, (float)10), (float)150 * Time.deltaTime);
+						this.GetComponent<RectTransform>().sizeDelta = Vector2.MoveTowards(this.GetComponent<RectTransform>().sizeDelta, this.PreviousSize + new Vector2(10, 10), 150 * Time.deltaTime);
 					}
 					else
 					{
-						((Component)this).GetComponent<RectTransform>().sizeDelta = Vector2.MoveTowards(((Component)this).GetComponent<RectTransform>().sizeDelta, this.PreviousSize, (float)150 * Time.deltaTime);
+						this.GetComponent<RectTransform>().sizeDelta = Vector2.MoveTowards(this.GetComponent<RectTransform>().sizeDelta, this.PreviousSize, 150 * Time.deltaTime);
 					}
 				}
 				else
 				{
-					((Component)this).GetComponent<RectTransform>().sizeDelta = Vector2.MoveTowards(((Component)this).GetComponent<RectTransform>().sizeDelta, this.PreviousSize, (float)150 * Time.deltaTime);
+					this.GetComponent<RectTransform>().sizeDelta = Vector2.MoveTowards(this.GetComponent<RectTransform>().sizeDelta, this.PreviousSize, 150 * Time.deltaTime);
 				}
 			}
 		}
-		else if (!((Object)((Component)this).transform.parent).name.Contains("Slot"))
+		else if (!this.transform.parent.name.Contains("Slot"))
 		{
-			Destroy(((Component)this).gameObject);
+			Destroy(this.gameObject);
 		}
 		else
 		{
-			((Component)this).GetComponent<Image>().fillAmount = (float)0;
+			this.GetComponent<Image>().fillAmount = 0;
 		}
 	}
 
@@ -81,15 +81,15 @@ public class BonusManager : MonoBehaviour
 			{
 				// The wait is counted in frames, not seconds: a value of 40.5 holds the current
 				// target for 41 frames.
-				float ChangePosDelay = Random.Range(1f, (float)100);
+				float ChangePosDelay = Random.Range(1f, 100);
 				// A new target is drawn until it lies at least 50 units from the last one, one
 				// attempt per frame, so each move is visibly long.
-				while (Vector3.Distance(this.Pos, this.PreviousPos) < (float)50)
+				while (Vector3.Distance(this.Pos, this.PreviousPos) < 50)
 				{
 					this.Pos = (Vector3)GameManager.GetProbability(3);
 					yield return null;
 				}
-				int i = (int)(0);
+				int i = 0;
 				while (i < ChangePosDelay)
 				{
 					yield return null;
@@ -104,37 +104,37 @@ public class BonusManager : MonoBehaviour
 	{
 		// Fades in by 0.05 per frame, about 20 frames, then fades out by 0.005 per frame, about
 		// 200 unpaused frames, and the bonus is removed unless it was tapped meanwhile.
-		while (!(((Graphic)this.GetComponent<Image>()).color.a >= (float)1) && !this.Enabled)
+		while (!(this.GetComponent<Image>().color.a >= 1) && !this.Enabled)
 		{
-			Color color = ((Graphic)this.GetComponent<Image>()).color;
-			color.a = ((Graphic)this.GetComponent<Image>()).color.a + 0.05f;
-			((Graphic)this.GetComponent<Image>()).color = color;
+			Color color = this.GetComponent<Image>().color;
+			color.a = this.GetComponent<Image>().color.a + 0.05f;
+			this.GetComponent<Image>().color = color;
 			yield return null;
 		}
-		while (!(((Graphic)this.GetComponent<Image>()).color.a <= (float)0) && !this.Enabled)
+		while (!(this.GetComponent<Image>().color.a <= 0) && !this.Enabled)
 		{
-			if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
+			if (!Camera.main.GetComponent<GameManager>().GamePaused)
 			{
-				if (!((Component)Camera.main).GetComponent<GameManager>().DebugMode)
+				if (!Camera.main.GetComponent<GameManager>().DebugMode)
 				{
-					Color color = ((Graphic)this.GetComponent<Image>()).color;
-					color.a = ((Graphic)this.GetComponent<Image>()).color.a - 0.005f;
-					((Graphic)this.GetComponent<Image>()).color = color;
+					Color color = this.GetComponent<Image>().color;
+					color.a = this.GetComponent<Image>().color.a - 0.005f;
+					this.GetComponent<Image>().color = color;
 				}
 			}
 			yield return null;
 		}
 		if (!this.Enabled)
 		{
-			Destroy(((Component)this).gameObject);
+			Destroy(this.gameObject);
 		}
 		else
 		{
 			// A bonus that was tapped mid-fade is set back to full opacity so it shows clearly in
 			// its slot.
-			Color color = ((Graphic)this.GetComponent<Image>()).color;
-			color.a = (float)1;
-			((Graphic)this.GetComponent<Image>()).color = color;
+			Color color = this.GetComponent<Image>().color;
+			color.a = 1;
+			this.GetComponent<Image>().color = color;
 		}
 	}
 
@@ -152,7 +152,7 @@ public class BonusManager : MonoBehaviour
 	{
 		if (!this.Clicked)
 		{
-			if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
+			if (!Camera.main.GetComponent<GameManager>().GamePaused)
 			{
 				GameObject.Find("EffectsSound").GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Sounds/Effects/Bonus", typeof(AudioClip)));
 				this.StartCoroutine_Auto(this.MoveToSlot());
@@ -164,10 +164,10 @@ public class BonusManager : MonoBehaviour
 	public virtual System.Collections.IEnumerator MoveToSlot()
 	{
 		GameObject SlotFree = null;
-		int SlotChecked = default(int);
+		int SlotChecked = 0;
 		// SlotChecked counts slots passed before a free one is found; it reaches 5 only when Slot1
 		// to Slot5 all have a child, and then SlotFree stays null.
-		for (int i = (int)1; i <= 5; SlotChecked++, i++)
+		for (int i = 1; i <= 5; SlotChecked++, i++)
 		{
 			if (GameObject.Find("Slot" + i).transform.childCount == 0)
 			{
@@ -184,29 +184,29 @@ public class BonusManager : MonoBehaviour
 				// Enabled is set before reparenting, which stops the drift, rotation, ChangePos
 				// loop and the fade-out in DestroyDelay from fighting the move into the slot.
 				this.Enabled = true;
-				((Component)this).transform.SetParent(SlotFree.transform, true);
+				this.transform.SetParent(SlotFree.transform, true);
 				// SetParent keeps the world position, so the bonus glides from where it was tapped
 				// to the slot centre at 500 units per second before its effect starts.
-				while (((Component)this).GetComponent<RectTransform>().anchoredPosition != new Vector2((float)0, (float)0))
+				while (this.GetComponent<RectTransform>().anchoredPosition != new Vector2(0, 0))
 				{
-					((Component)this).GetComponent<RectTransform>().anchoredPosition = Vector2.MoveTowards(((Component)this).GetComponent<RectTransform>().anchoredPosition, new Vector2((float)0, (float)0), (float)500 * Time.deltaTime);
+					this.GetComponent<RectTransform>().anchoredPosition = Vector2.MoveTowards(this.GetComponent<RectTransform>().anchoredPosition, new Vector2(0, 0), 500 * Time.deltaTime);
 					yield return null;
 				}
 				// The effect is chosen by a substring of the instance name, so a prefab renamed
 				// without these words moves into a slot but never starts an effect.
-				if (((Object)((Component)this).transform).name.Contains("BonusIncrementReducingCircles"))
+				if (this.transform.name.Contains("BonusIncrementReducingCircles"))
 				{
 					this.StartCoroutine_Auto(this.IncrementReducingCircles());
 				}
-				else if (((Object)((Component)this).transform).name.Contains("BonusIncrementLifeCircles"))
+				else if (this.transform.name.Contains("BonusIncrementLifeCircles"))
 				{
 					this.StartCoroutine_Auto(this.IncrementLifeCircles());
 				}
-				else if (((Object)((Component)this).transform).name.Contains("BonusTimeBreak"))
+				else if (this.transform.name.Contains("BonusTimeBreak"))
 				{
 					this.StartCoroutine_Auto(this.TimeBreak());
 				}
-				else if (((Object)((Component)this).transform).name.Contains("BonusDome"))
+				else if (this.transform.name.Contains("BonusDome"))
 				{
 					this.StartCoroutine_Auto(this.Dome());
 				}
@@ -220,16 +220,16 @@ public class BonusManager : MonoBehaviour
 		}
 		else
 		{
-			while (((Graphic)this.GetComponent<Image>()).color.a > (float)0)
+			while (this.GetComponent<Image>().color.a > 0)
 			{
-				Color color = ((Graphic)this.GetComponent<Image>()).color;
-				color.a = ((Graphic)this.GetComponent<Image>()).color.a - 0.05f;
-				((Graphic)this.GetComponent<Image>()).color = color;
+				Color color = this.GetComponent<Image>().color;
+				color.a = this.GetComponent<Image>().color.a - 0.05f;
+				this.GetComponent<Image>().color = color;
 				yield return null;
 			}
-			Destroy(((Component)this).gameObject);
+			Destroy(this.gameObject);
 		}
-		SlotChecked = (int)0;
+		SlotChecked = 0;
 	}
 
 	public virtual bool FindInstance()
@@ -252,57 +252,57 @@ public class BonusManager : MonoBehaviour
 		CircleManager.NewCircleSizeBonusValue = new Vector2(RandomAdditionalValue, RandomAdditionalValue);
 		// The gauge drains by ReduceLifeBonusPower a frame at 60 frames a second, scaled by
 		// deltaTime: at 0.002 it lasts 500 unpaused frames, about 8 seconds at any frame rate.
-		while (this.GetComponent<Image>().fillAmount > (float)0)
+		while (this.GetComponent<Image>().fillAmount > 0)
 		{
-			if (!((Component)Camera.main).GetComponent<GameManager>().DebugMode)
+			if (!Camera.main.GetComponent<GameManager>().DebugMode)
 			{
-				if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
+				if (!Camera.main.GetComponent<GameManager>().GamePaused)
 				{
-					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - ((Component)Camera.main).GetComponent<GameManager>().ReduceLifeBonusPower * 60 * Time.deltaTime;
+					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - Camera.main.GetComponent<GameManager>().ReduceLifeBonusPower * 60 * Time.deltaTime;
 				}
 			}
 			yield return null;
 		}
 		// The shared bonus value is reset before destroying this object; if the object is
 		// destroyed another way, this line never runs and the value stays set.
-		CircleManager.NewCircleSizeBonusValue = new Vector2((float)0, (float)0);
-		Destroy(((Component)this).gameObject);
+		CircleManager.NewCircleSizeBonusValue = new Vector2(0, 0);
+		Destroy(this.gameObject);
 	}
 
 	public virtual System.Collections.IEnumerator IncrementLifeCircles()
 	{
 		CircleManager.DestroyCirclesSpeedBonusValue = (float)GameManager.GetProbability(9);
-		while (this.GetComponent<Image>().fillAmount > (float)0)
+		while (this.GetComponent<Image>().fillAmount > 0)
 		{
-			if (!((Component)Camera.main).GetComponent<GameManager>().DebugMode)
+			if (!Camera.main.GetComponent<GameManager>().DebugMode)
 			{
-				if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
+				if (!Camera.main.GetComponent<GameManager>().GamePaused)
 				{
-					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - ((Component)Camera.main).GetComponent<GameManager>().ReduceLifeBonusPower * 60 * Time.deltaTime;
+					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - Camera.main.GetComponent<GameManager>().ReduceLifeBonusPower * 60 * Time.deltaTime;
 				}
 			}
 			yield return null;
 		}
-		CircleManager.DestroyCirclesSpeedBonusValue = (int)0;
-		Destroy(((Component)this).gameObject);
+		CircleManager.DestroyCirclesSpeedBonusValue = 0;
+		Destroy(this.gameObject);
 	}
 
 	public virtual System.Collections.IEnumerator TimeBreak()
 	{
 		CircleManager.TimeBreak = true;
-		while (this.GetComponent<Image>().fillAmount > (float)0)
+		while (this.GetComponent<Image>().fillAmount > 0)
 		{
-			if (!((Component)Camera.main).GetComponent<GameManager>().DebugMode)
+			if (!Camera.main.GetComponent<GameManager>().DebugMode)
 			{
-				if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
+				if (!Camera.main.GetComponent<GameManager>().GamePaused)
 				{
-					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - ((Component)Camera.main).GetComponent<GameManager>().ReduceLifeBonusPower * 60 * Time.deltaTime;
+					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - Camera.main.GetComponent<GameManager>().ReduceLifeBonusPower * 60 * Time.deltaTime;
 				}
 			}
 			yield return null;
 		}
 		CircleManager.TimeBreak = false;
-		Destroy(((Component)this).gameObject);
+		Destroy(this.gameObject);
 	}
 
 	public virtual System.Collections.IEnumerator Dome()
@@ -310,30 +310,30 @@ public class BonusManager : MonoBehaviour
 		// The dome is spawned at the pointer position at tap time, ten units in front of the
 		// camera.
 		GameObject ObjDome = (GameObject)Instantiate((GameObject)Resources.Load("Prefabs/Bonus-Malus/SceneObjects/Dome", typeof(GameObject)),
-			Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, (float)10)),
-			((Component)this).transform.rotation);
-		float RandomSize = Random.Range(((Component)Camera.main).GetComponent<GameManager>().MinDomeRange,
-			((Component)Camera.main).GetComponent<GameManager>().MaxDomeRange);
+			Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10)),
+			this.transform.rotation);
+		float RandomSize = Random.Range(Camera.main.GetComponent<GameManager>().MinDomeRange,
+			Camera.main.GetComponent<GameManager>().MaxDomeRange);
 		ObjDome.GetComponent<RectTransform>().sizeDelta = new Vector2(RandomSize, RandomSize);
 		ObjDome.transform.SetParent(GameObject.Find("Canvas").transform, false);
 		// Sibling index 0 draws the dome behind the other canvas children.
-		ObjDome.transform.SetSiblingIndex((int)0);
+		ObjDome.transform.SetSiblingIndex(0);
 		CircleManager.ObjDome = ObjDome;
 		// DomeManager gets this object so the dome can reach the bonus that spawned it.
-		DomeManager.BonusSpawner = ((Component)this).gameObject;
-		while (this.GetComponent<Image>().fillAmount > (float)0)
+		DomeManager.BonusSpawner = this.gameObject;
+		while (this.GetComponent<Image>().fillAmount > 0)
 		{
-			if (!((Component)Camera.main).GetComponent<GameManager>().DebugMode)
+			if (!Camera.main.GetComponent<GameManager>().DebugMode)
 			{
-				if (!((Component)Camera.main).GetComponent<GameManager>().GamePaused)
+				if (!Camera.main.GetComponent<GameManager>().GamePaused)
 				{
-					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - ((Component)Camera.main).GetComponent<GameManager>().ReduceLifeBonusPower * 60 * Time.deltaTime;
+					this.GetComponent<Image>().fillAmount = this.GetComponent<Image>().fillAmount - Camera.main.GetComponent<GameManager>().ReduceLifeBonusPower * 60 * Time.deltaTime;
 				}
 			}
 			yield return null;
 		}
 		Destroy(ObjDome);
-		Destroy(((Component)this).gameObject);
+		Destroy(this.gameObject);
 	}
 
 	public virtual void Main()
