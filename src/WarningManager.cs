@@ -23,23 +23,13 @@ public class WarningManager : MonoBehaviour
     {
         // Both frames start fully transparent so the fade-in begins from zero. The loop in
         // ScaleAlphaColor assumes this starting point.
-        int alphaColor = 0;
         Color transparency;
         transparency= transform.FindChild("BackFrame1").GetComponent<Image>().color;
-        float arg = (float)(  alphaColor  );
-        transparency.a=arg;
-        {
-            Color val = transparency;
-            transform.FindChild("BackFrame1").GetComponent<Image>().color=val;
-        }
-        alphaColor = 0;
+        transparency.a = 0;
+        transform.FindChild("BackFrame1").GetComponent<Image>().color = transparency;
         transparency= transform.FindChild("BackFrame2").GetComponent<Image>().color;
-        float arg0 = (float)(  alphaColor  );
-        transparency.a=arg0;
-        {
-            Color val0 = transparency;
-            transform.FindChild("BackFrame2").GetComponent<Image>().color=val0;
-        }
+        transparency.a = 0;
+        transform.FindChild("BackFrame2").GetComponent<Image>().color = transparency;
         transform.FindChild("Text").GetComponent<Text>().fontSize = 17;
         StartCoroutine(ScaleAlphaColor());
         StartCoroutine(RandomizeText());
@@ -58,22 +48,14 @@ public class WarningManager : MonoBehaviour
         {
             // Rotation is one degree per frame, so its speed depends on frame rate. The two frames
             // turn in opposite directions.
-            float angle = (float)(transform.FindChild("BackFrame1").transform.eulerAngles.z + 1);
+            float angle = transform.FindChild("BackFrame1").transform.eulerAngles.z + 1;
             Vector3 euler = transform.FindChild("BackFrame1").transform.eulerAngles;
-            float arg = (float)(  angle  );
-            euler.z=arg;
-            {
-                Vector3 val = euler;
-                transform.FindChild("BackFrame1").transform.eulerAngles=val;
-            }
-            float angle0 = (float)(transform.FindChild("BackFrame2").transform.eulerAngles.z - 1);
+            euler.z = angle;
+            transform.FindChild("BackFrame1").transform.eulerAngles = euler;
+            float angle0 = transform.FindChild("BackFrame2").transform.eulerAngles.z - 1;
             Vector3 euler0 = transform.FindChild("BackFrame2").transform.eulerAngles;
-            float arg0 = (float)(  angle0  );
-            euler0.z=arg0;
-            {
-                Vector3 val0 = euler0;
-                transform.FindChild("BackFrame2").transform.eulerAngles=val0;
-            }
+            euler0.z = angle0;
+            transform.FindChild("BackFrame2").transform.eulerAngles = euler0;
         }
         // Runs even while paused, so the last generated text stays on screen.
         transform.FindChild("Text").GetComponent<Text>().text = WarnText;
@@ -87,11 +69,11 @@ public class WarningManager : MonoBehaviour
         {
             float alpha = transform.FindChild("BackFrame1").GetComponent<Image>().color.a + 0.05f;
             Color transparency = transform.FindChild("BackFrame1").GetComponent<Image>().color;
-            transparency.a = (float)(  alpha  );
+            transparency.a = alpha;
             transform.FindChild("BackFrame1").GetComponent<Image>().color=transparency;
             float alpha0 = transform.FindChild("BackFrame2").GetComponent<Image>().color.a + 0.05f;
             Color transparency0 = transform.FindChild("BackFrame2").GetComponent<Image>().color;
-            transparency0.a = (float)(  alpha0  );
+            transparency0.a = alpha0;
             transform.FindChild("BackFrame2").GetComponent<Image>().color=transparency0;
             yield return null;
         }
@@ -105,11 +87,11 @@ public class WarningManager : MonoBehaviour
         {
             float alpha = transform.FindChild("BackFrame1").GetComponent<Image>().color.a - 0.05f;
             Color transparency = transform.FindChild("BackFrame1").GetComponent<Image>().color;
-            transparency.a = (float)(  alpha  );
+            transparency.a = alpha;
             transform.FindChild("BackFrame1").GetComponent<Image>().color=transparency;
             float alpha0 = transform.FindChild("BackFrame2").GetComponent<Image>().color.a - 0.05f;
             Color transparency0 = transform.FindChild("BackFrame2").GetComponent<Image>().color;
-            transparency0.a = (float)(  alpha0  );
+            transparency0.a = alpha0;
             transform.FindChild("BackFrame2").GetComponent<Image>().color=transparency0;
             yield return null;
         }
