@@ -17,29 +17,26 @@ public class DomeManager : UnityEngine.MonoBehaviour
 		// rounded) and 102 (102.04 rounded).
 		for (circleIndex = 1; circleIndex <= 3; circleIndex++)
 		{
-			int circleNumber = circleIndex;
-			if (circleNumber == 1)
+			if (circleIndex == 1)
 			{
 				transform.FindChild("SelectionCircle" + circleIndex).GetComponent<UnityEngine.RectTransform>().sizeDelta = new UnityEngine.Vector2(UnityEngine.Mathf.Round(domeSize.x / (float)1.25), UnityEngine.Mathf.Round(domeSize.y / (float)1.25));
 			}
-			else if (circleNumber == 2)
+			else if (circleIndex == 2)
 			{
 				transform.FindChild("SelectionCircle" + circleIndex).GetComponent<UnityEngine.RectTransform>().sizeDelta = new UnityEngine.Vector2(UnityEngine.Mathf.Round(domeSize.x / (float)1.65), UnityEngine.Mathf.Round(domeSize.y / (float)1.65));
 			}
-			else if (circleNumber == 3)
+			else if (circleIndex == 3)
 			{
 				transform.FindChild("SelectionCircle" + circleIndex).GetComponent<UnityEngine.RectTransform>().sizeDelta = new UnityEngine.Vector2(UnityEngine.Mathf.Round(domeSize.x / (float)2.45), UnityEngine.Mathf.Round(domeSize.y / (float)2.45));
 			}
 			// Rings and dome start fully transparent; HighlightSelectionCircles and DestroyDelay
 			// rely on these alpha 0 starting values.
-			int hiddenAlpha = 0;
 			UnityEngine.Color circleColor = transform.FindChild("SelectionCircle" + circleIndex).GetComponent<UnityEngine.UI.Image>().color;
-			circleColor.a = hiddenAlpha;
+			circleColor.a = 0;
 			transform.FindChild("SelectionCircle" + circleIndex).GetComponent<UnityEngine.UI.Image>().color = circleColor;
 		}
-		int domeAlpha = 0;
 		UnityEngine.Color domeColor = gameObject.GetComponent<UnityEngine.UI.Image>().color;
-		domeColor.a = domeAlpha;
+		domeColor.a = 0;
 		gameObject.GetComponent<UnityEngine.UI.Image>().color = domeColor;
 		// Started last so the dome's alpha is already 0 when the fade-in begins.
 		StartCoroutine(DestroyDelay());
@@ -68,8 +65,6 @@ public class DomeManager : UnityEngine.MonoBehaviour
 	}
 	public virtual System.Collections.IEnumerator HighlightSelectionCircles()
 	{
-		// HighlightDelay is never read in this method.
-		float HighlightDelay = 5;
 		int step = 1;
 		while (step <= 4)
 		{
