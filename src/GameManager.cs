@@ -459,57 +459,56 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public static object GetProbability(int Method)
     {
-        int num = Method;
-        if (num == 0)
+        if (Method == 0)
         {
             // Integer Random.Range excludes the upper bound, so 0..299 gives 49 of 300 hits, about
             // 16%.
             return Random.Range(0, 300) > 250;
         }
 
-        if (num == 1)
+        if (Method == 1)
         {
             return Random.Range(0, 3);
         }
 
-        if (num == 2)
+        if (Method == 2)
         {
             return Random.Range(0, 4);
         }
 
-        if (num == 3)
+        if (Method == 3)
         {
             return new Vector3(Random.Range(-180, 180), Random.Range(-180, 180), 0);
         }
 
-        if (num == 4)
+        if (Method == 4)
         {
             // 69 of 900 values (831..899) pass, about 7.7%.
             return Random.Range(0, 900) > 830;
         }
 
-        if (num == 5)
+        if (Method == 5)
         {
             // 99 of 1500 values (1401..1499) pass, about 6.6%.
             return Random.Range(0, 1500) > 1400;
         }
 
-        if (num == 6)
+        if (Method == 6)
         {
             return Random.Range(0, 5);
         }
 
-        if (num == 7)
+        if (Method == 7)
         {
             return Random.Range(1, 5);
         }
 
-        if (num == 8)
+        if (Method == 8)
         {
             return Random.Range(1, 100);
         }
 
-        return num == 9 ? (object) Random.Range(0.0001f, 0.005f) : null;
+        return Method == 9 ? (object) Random.Range(0.0001f, 0.005f) : null;
     }
 
     /// <summary>
