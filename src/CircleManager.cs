@@ -48,7 +48,7 @@ public class CircleManager : MonoBehaviour {
 				Color CircleColor = GetComponent<Image>().color;
 				CircleColor.a = 0;
 				GetComponent<Image>().color = CircleColor;
-				TimeRemainingProgressbar.GetComponent<RectTransform>().sizeDelta = GetComponent<RectTransform>().sizeDelta + new Vector2((float)20, (float)20);
+				TimeRemainingProgressbar.GetComponent<RectTransform>().sizeDelta = GetComponent<RectTransform>().sizeDelta + new Vector2(20, 20);
 				TimeRemainingProgressbar.GetComponent<Image>().color = Color.green;
 				Color ProgressbarColor = TimeRemainingProgressbar.GetComponent<Image>().color;
 				ProgressbarColor.a = 0;
@@ -73,26 +73,26 @@ public class CircleManager : MonoBehaviour {
 						Quaternion TextRotation = TimeRemainingText.transform.rotation;
 						TextRotation.z = 0;
 						TimeRemainingText.transform.rotation = TextRotation;
-						TimeRemainingText.GetComponent<Text>().fontSize = (int)(GetComponent<RectTransform>().sizeDelta.x / (float)5);
+						TimeRemainingText.GetComponent<Text>().fontSize = (int)(GetComponent<RectTransform>().sizeDelta.x / 5);
 						if (!TimeBreak) {
 							if (DestroyCirclesTime > 0.7f && DestroyCirclesTime < 1f) {
-								TimeRemainingProgressbar.GetComponent<Image>().color = Color.Lerp(TimeRemainingProgressbar.GetComponent<Image>().color, new Color((float)0, (float)1, (float)0, TimeRemainingProgressbar.GetComponent<Image>().color.a), (float)3 * Time.deltaTime);
-								TimeRemainingText.GetComponent<Text>().color = Color.Lerp(TimeRemainingText.GetComponent<Text>().color, new Color((float)0, (float)1, (float)0, TimeRemainingText.GetComponent<Text>().color.a), (float)3 * Time.deltaTime);
+								TimeRemainingProgressbar.GetComponent<Image>().color = Color.Lerp(TimeRemainingProgressbar.GetComponent<Image>().color, new Color(0, 1, 0, TimeRemainingProgressbar.GetComponent<Image>().color.a), 3 * Time.deltaTime);
+								TimeRemainingText.GetComponent<Text>().color = Color.Lerp(TimeRemainingText.GetComponent<Text>().color, new Color(0, 1, 0, TimeRemainingText.GetComponent<Text>().color.a), 3 * Time.deltaTime);
 							} else if (DestroyCirclesTime > 0.3f && DestroyCirclesTime < 0.7f) {
-								TimeRemainingProgressbar.GetComponent<Image>().color = Color.Lerp(TimeRemainingProgressbar.GetComponent<Image>().color, new Color((float)1, 0.7f, (float)0, TimeRemainingProgressbar.GetComponent<Image>().color.a), (float)3 * Time.deltaTime);
-								TimeRemainingText.GetComponent<Text>().color = Color.Lerp(TimeRemainingText.GetComponent<Text>().color, new Color((float)1, 0.7f, (float)0, TimeRemainingText.GetComponent<Text>().color.a), (float)3 * Time.deltaTime);
+								TimeRemainingProgressbar.GetComponent<Image>().color = Color.Lerp(TimeRemainingProgressbar.GetComponent<Image>().color, new Color(1, 0.7f, 0, TimeRemainingProgressbar.GetComponent<Image>().color.a), 3 * Time.deltaTime);
+								TimeRemainingText.GetComponent<Text>().color = Color.Lerp(TimeRemainingText.GetComponent<Text>().color, new Color(1, 0.7f, 0, TimeRemainingText.GetComponent<Text>().color.a), 3 * Time.deltaTime);
 							} else if (DestroyCirclesTime > 0 && DestroyCirclesTime < 0.3f) {
-								TimeRemainingProgressbar.GetComponent<Image>().color = Color.Lerp(TimeRemainingProgressbar.GetComponent<Image>().color, new Color((float)1, (float)0, (float)0, TimeRemainingProgressbar.GetComponent<Image>().color.a), (float)3 * Time.deltaTime);
-								TimeRemainingText.GetComponent<Text>().color = Color.Lerp(TimeRemainingText.GetComponent<Text>().color, new Color((float)1, (float)0, (float)0, TimeRemainingText.GetComponent<Text>().color.a), (float)3 * Time.deltaTime);
+								TimeRemainingProgressbar.GetComponent<Image>().color = Color.Lerp(TimeRemainingProgressbar.GetComponent<Image>().color, new Color(1, 0, 0, TimeRemainingProgressbar.GetComponent<Image>().color.a), 3 * Time.deltaTime);
+								TimeRemainingText.GetComponent<Text>().color = Color.Lerp(TimeRemainingText.GetComponent<Text>().color, new Color(1, 0, 0, TimeRemainingText.GetComponent<Text>().color.a), 3 * Time.deltaTime);
 							}
 						} else {
-							TimeRemainingProgressbar.GetComponent<Image>().color = Color.Lerp(TimeRemainingProgressbar.GetComponent<Image>().color, new Color(0.47f, 0.47f, 0.47f, TimeRemainingProgressbar.GetComponent<Image>().color.a), (float)3 * Time.deltaTime);
-							TimeRemainingText.GetComponent<Text>().color = Color.Lerp(TimeRemainingText.GetComponent<Text>().color, new Color(0.47f, 0.47f, 0.47f, TimeRemainingText.GetComponent<Text>().color.a), (float)3 * Time.deltaTime);
+							TimeRemainingProgressbar.GetComponent<Image>().color = Color.Lerp(TimeRemainingProgressbar.GetComponent<Image>().color, new Color(0.47f, 0.47f, 0.47f, TimeRemainingProgressbar.GetComponent<Image>().color.a), 3 * Time.deltaTime);
+							TimeRemainingText.GetComponent<Text>().color = Color.Lerp(TimeRemainingText.GetComponent<Text>().color, new Color(0.47f, 0.47f, 0.47f, TimeRemainingText.GetComponent<Text>().color.a), 3 * Time.deltaTime);
 						}
 					}
 					bool InflatedDome;
 					if (ObjDome != null) {
-						InflatedDome = Vector2.Distance(GetComponent<RectTransform>().position, ObjDome.GetComponent<RectTransform>().position) < ObjDome.GetComponent<RectTransform>().sizeDelta.x / (float)100;
+						InflatedDome = Vector2.Distance(GetComponent<RectTransform>().position, ObjDome.GetComponent<RectTransform>().position) < ObjDome.GetComponent<RectTransform>().sizeDelta.x / 100;
 					} else {
 						InflatedDome = false;
 					}
@@ -106,13 +106,13 @@ public class CircleManager : MonoBehaviour {
 					if (GetComponent<RectTransform>().sizeDelta.x >= Camera.main.GetComponent<GameManager>().MinCirclesSize && GetComponent<RectTransform>().sizeDelta.y >= Camera.main.GetComponent<GameManager>().MinCirclesSize) {
 						if (ScaleCircle) {
 							if (GetComponent<RectTransform>().sizeDelta.x != NewCircleSize.x && GetComponent<RectTransform>().sizeDelta.y != NewCircleSize.y) {
-								GetComponent<RectTransform>().sizeDelta = Vector2.MoveTowards(GetComponent<RectTransform>().sizeDelta, NewCircleSize, (float)100 * Time.deltaTime);
+								GetComponent<RectTransform>().sizeDelta = Vector2.MoveTowards(GetComponent<RectTransform>().sizeDelta, NewCircleSize, 100 * Time.deltaTime);
 							} else {
 								ScaleCircle = false;
 							}
 						}
 					} else {
-						SpawnNotifier(false, GetComponent<RectTransform>().anchoredPosition, new Color((float)0, 0.39f, (float)1, (float)1));
+						SpawnNotifier(false, GetComponent<RectTransform>().anchoredPosition, new Color(0, 0.39f, 1, 1));
 					}
 				}
 			} else {
@@ -121,7 +121,7 @@ public class CircleManager : MonoBehaviour {
 		}
 
 	public virtual IEnumerator DestroyDelay () {
-			while (GetComponent<Image>().color.a < (float)1) {
+			while (GetComponent<Image>().color.a < 1) {
 				Color CircleColor = GetComponent<Image>().color;
 				CircleColor.a = GetComponent<Image>().color.a + 0.05f;
 				GetComponent<Image>().color = CircleColor;
@@ -133,18 +133,18 @@ public class CircleManager : MonoBehaviour {
 				TimeRemainingText.GetComponent<Text>().color = TextColor;
 				yield return null;
 			}
-			while (DestroyCirclesTime > (float)0) {
+			while (DestroyCirclesTime > 0) {
 				if (!Camera.main.GetComponent<GameManager>().GamePaused && !Camera.main.GetComponent<GameManager>().GameOver && !TimeBreak && !Camera.main.GetComponent<GameManager>().DebugMode) {
 					// The speeds are amounts per frame at 60 frames a second; scaled by deltaTime, a
 					// circle lasts as long at any frame rate.
 					if (!transform.parent.name.Contains("SuperCircle")) {
-						if (Camera.main.GetComponent<GameManager>().DestroyCirclesSpeed - DestroyCirclesSpeedBonusValue > (float)0) {
+						if (Camera.main.GetComponent<GameManager>().DestroyCirclesSpeed - DestroyCirclesSpeedBonusValue > 0) {
 							DestroyCirclesTime -= (Camera.main.GetComponent<GameManager>().DestroyCirclesSpeed - DestroyCirclesSpeedBonusValue) * 60 * Time.deltaTime;
 						}
-					} else if (Camera.main.GetComponent<GameManager>().DestroySuperCirclesSpeed - DestroyCirclesSpeedBonusValue > (float)0) {
+					} else if (Camera.main.GetComponent<GameManager>().DestroySuperCirclesSpeed - DestroyCirclesSpeedBonusValue > 0) {
 						DestroyCirclesTime -= (Camera.main.GetComponent<GameManager>().DestroySuperCirclesSpeed - DestroyCirclesSpeedBonusValue) * 60 * Time.deltaTime;
 					}
-					TimeRemainingText.GetComponent<Text>().text = (Mathf.Round(DestroyCirclesTime * (float)100) / (float)100).ToString();
+					TimeRemainingText.GetComponent<Text>().text = (Mathf.Round(DestroyCirclesTime * 100) / 100).ToString();
 				}
 				yield return null;
 			}
@@ -160,11 +160,11 @@ public class CircleManager : MonoBehaviour {
 					ScoreNotifier.GetComponent<Text>().color = Col;
 					if (!Missed) {
 						ReducedCircleSound();
-						if (Camera.main.GetComponent<GameManager>().ClickPower > (float)0) {
+						if (Camera.main.GetComponent<GameManager>().ClickPower > 0) {
 							ResetInputDelay();
 						}
 						ScoreNotifier.GetComponent<NotifierManager>().NotifierValue = "Score +" + LocalScore;
-						Camera.main.GetComponent<GameManager>().Score = (int)((float)Camera.main.GetComponent<GameManager>().Score + (float)LocalScore * Camera.main.GetComponent<GameManager>().ScoreMultiplier);
+						Camera.main.GetComponent<GameManager>().Score = (int)(Camera.main.GetComponent<GameManager>().Score + LocalScore * Camera.main.GetComponent<GameManager>().ScoreMultiplier);
 						LocalScore = 0;
 						Camera.main.GetComponent<GameManager>().ScoreMultiplier += Camera.main.GetComponent<GameManager>().ScoreMultiplierIncrement;
 						Camera.main.GetComponent<GameManager>().ReducedCircles += 1;
@@ -175,7 +175,7 @@ public class CircleManager : MonoBehaviour {
 					}
 				} else if (!Missed) {
 					ReducedCircleSound();
-					if (Camera.main.GetComponent<GameManager>().ClickPower > (float)0) {
+					if (Camera.main.GetComponent<GameManager>().ClickPower > 0) {
 						ResetInputDelay();
 					}
 					transform.parent.GetComponent<SuperCircleManager>().DestroyedCircles += 1;
@@ -191,7 +191,7 @@ public class CircleManager : MonoBehaviour {
 		}
 
 	public virtual void ResetInputDelay () {
-			Camera.main.GetComponent<GameManager>().InputSpeedDelay = (float)0;
+			Camera.main.GetComponent<GameManager>().InputSpeedDelay = 0;
 		}
 
 	public static void ReducedCircleSound () {
@@ -214,7 +214,7 @@ public class ClearBonusSlotsManager : MonoBehaviour {
 			while (Index < Count) {
 				Transform Child = (Transform)Children[Index];
 				if (!Child.name.Contains("ClearSlot") && !Child.name.Contains("Slot")) {
-					Child.GetComponent<Image>().fillAmount = (float)0;
+					Child.GetComponent<Image>().fillAmount = 0;
 				}
 				++Index;
 			}
@@ -223,11 +223,11 @@ public class ClearBonusSlotsManager : MonoBehaviour {
 	public virtual void Update () {
 			if (((Transform)GetComponentsInChildren(typeof(Transform))[2]).childCount == 0) {
 				Color FadedColor = GetComponent<Image>().color;
-				FadedColor.a = Mathf.MoveTowards(GetComponent<Image>().color.a, (float)0, 5f * Time.deltaTime);
+				FadedColor.a = Mathf.MoveTowards(GetComponent<Image>().color.a, 0, 5f * Time.deltaTime);
 				GetComponent<Image>().color = FadedColor;
 			} else {
 				Color ShownColor = GetComponent<Image>().color;
-				ShownColor.a = Mathf.MoveTowards(GetComponent<Image>().color.a, (float)1, 5f * Time.deltaTime);
+				ShownColor.a = Mathf.MoveTowards(GetComponent<Image>().color.a, 1, 5f * Time.deltaTime);
 				GetComponent<Image>().color = ShownColor;
 			}
 		}
