@@ -335,8 +335,4 @@ public class BonusManager : MonoBehaviour
 		Destroy(ObjDome);
 		Destroy(this.gameObject);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -171,8 +171,4 @@ public class BossManager : MonoBehaviour
 			yield return null;
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

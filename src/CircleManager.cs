@@ -204,9 +204,6 @@ public class CircleManager : MonoBehaviour {
 }
 [System.Serializable]
 public class ClearBonusSlotsManager : MonoBehaviour {
-	public ClearBonusSlotsManager() {
-		}
-
 	public virtual void ClearSlot () {
 			int Index = 0;
 			Component[] Children = GetComponentsInChildren(typeof(Transform));

@@ -6,9 +6,6 @@ public class DomeManager : UnityEngine.MonoBehaviour
 	private bool Hover;
 	private bool Highlight;
 	private UnityEngine.GameObject TimeRemainingProgressbar;
-	public DomeManager()
-	{
-	}
 	public virtual void Start()
 	{
 		UnityEngine.Vector2 domeSize = gameObject.GetComponent<UnityEngine.RectTransform>().sizeDelta;
@@ -178,8 +175,5 @@ public class DomeManager : UnityEngine.MonoBehaviour
 		}
 		// Destroying the GameObject also stops this and any running highlight coroutine.
 		UnityEngine.Object.Destroy(gameObject);
-	}
-	public virtual void Main()
-	{
 	}
 }
