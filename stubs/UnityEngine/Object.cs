@@ -88,7 +88,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 
         public Component[] GetComponentsInChildren(Type type) =>
             Engine.Walk(this).SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray();
@@ -117,7 +116,6 @@ namespace UnityEngine
         public RectTransform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public Component[] GetComponentsInChildren(Type type) => gameObject.GetComponentsInChildren(type);
         internal virtual Component Copy() => (Component)MemberwiseClone();
     }
