@@ -16,15 +16,15 @@ public class DomeManager : UnityEngine.MonoBehaviour
 		{
 			if (circleIndex == 1)
 			{
-				transform.FindChild("SelectionCircle" + circleIndex).GetComponent<UnityEngine.RectTransform>().sizeDelta = new UnityEngine.Vector2(UnityEngine.Mathf.Round(domeSize.x / (float)1.25), UnityEngine.Mathf.Round(domeSize.y / (float)1.25));
+				transform.FindChild("SelectionCircle" + circleIndex).GetComponent<UnityEngine.RectTransform>().sizeDelta = new UnityEngine.Vector2(UnityEngine.Mathf.Round(domeSize.x / 1.25f), UnityEngine.Mathf.Round(domeSize.y / 1.25f));
 			}
 			else if (circleIndex == 2)
 			{
-				transform.FindChild("SelectionCircle" + circleIndex).GetComponent<UnityEngine.RectTransform>().sizeDelta = new UnityEngine.Vector2(UnityEngine.Mathf.Round(domeSize.x / (float)1.65), UnityEngine.Mathf.Round(domeSize.y / (float)1.65));
+				transform.FindChild("SelectionCircle" + circleIndex).GetComponent<UnityEngine.RectTransform>().sizeDelta = new UnityEngine.Vector2(UnityEngine.Mathf.Round(domeSize.x / 1.65f), UnityEngine.Mathf.Round(domeSize.y / 1.65f));
 			}
 			else if (circleIndex == 3)
 			{
-				transform.FindChild("SelectionCircle" + circleIndex).GetComponent<UnityEngine.RectTransform>().sizeDelta = new UnityEngine.Vector2(UnityEngine.Mathf.Round(domeSize.x / (float)2.45), UnityEngine.Mathf.Round(domeSize.y / (float)2.45));
+				transform.FindChild("SelectionCircle" + circleIndex).GetComponent<UnityEngine.RectTransform>().sizeDelta = new UnityEngine.Vector2(UnityEngine.Mathf.Round(domeSize.x / 2.45f), UnityEngine.Mathf.Round(domeSize.y / 2.45f));
 			}
 			// Rings and dome start fully transparent; HighlightSelectionCircles and DestroyDelay
 			// rely on these alpha 0 starting values.
